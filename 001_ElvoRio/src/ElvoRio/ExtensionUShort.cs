@@ -1,0 +1,17 @@
+namespace ElvoRio
+{
+   public static class ExtensionUShort
+    {
+        public static string ToStringInvariant(this ushort value)
+        {
+            return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+        /// <summary>
+        /// The ushort maximum of 65535 gives "65,535" under a comma-grouping culture.
+        /// </summary>
+        public static string ToStringInvariantWithCommas(this ushort value)
+        {
+            return value.ToString("###,###,###,###,###,##0");
+        }
+    }
+}

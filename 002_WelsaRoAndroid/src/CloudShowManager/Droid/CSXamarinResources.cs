@@ -1,0 +1,25 @@
+using System;
+using ElvoRio;
+
+namespace CloudShowManager.Droid
+{
+    public class CSXamarinResources : IWelsaRoResources
+    {
+        public Type GetMainAppType()
+        {
+            return typeof(MainActivity);
+        }
+
+        /// <summary>
+        /// Only the splash screen resource is mapped; any other enum value throws, so each new
+        /// resource value needs a case here.
+        /// </summary>
+        public int GetAndroidResourceID(WelsaRoEnums.WelsaRoResourceEnum value)
+        {
+            if (value == WelsaRoEnums.WelsaRoResourceEnum.SplashScreen)
+                return Resource.Drawable.CS2SplashIcon;
+
+            throw new Exception("Unhandled resource value: " + value.ToString());
+        }
+    }
+}
