@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 
-using BFPublicEnums;
+using static ElvoRio.BFPublicEnums;
 
 namespace ElvoRio
 {

@@ -1,4 +1,3 @@
-using SDKTools;
 
 namespace ElvoRio
 {

@@ -1,4 +1,3 @@
-using ElvoRio.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

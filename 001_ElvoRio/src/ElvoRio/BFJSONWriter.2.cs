@@ -238,6 +238,48 @@ namespace ElvoRio
             }
 
 
+        public BFJSONWriterAutoClose StartObjectNeedDispose()
+            {
+            if (JsonWriter == null)
+                throw new Exception("JsonWriter is NULL.");
+
+            JsonWriter.WriteStartObject();
+            return new BFJSONWriterAutoClose(this, "StartObjectNeedDispose", JsonWriter.WriteEndObject);
+            }
+
+
+        public BFJSONWriterAutoClose StartPropertyNeedDispose(string name)
+            {
+            if (JsonWriter == null)
+                throw new Exception("JsonWriter is NULL.");
+
+            JsonWriter.WritePropertyName(name);
+            JsonWriter.WriteStartObject();
+            return new BFJSONWriterAutoClose(this, "StartPropertyNeedDispose:" + name, JsonWriter.WriteEndObject);
+            }
+
+
+        public BFJSONWriterAutoClose StartPropertyArrayNeedDispose(string name)
+            {
+            if (JsonWriter == null)
+                throw new Exception("JsonWriter is NULL.");
+
+            JsonWriter.WritePropertyName(name);
+            JsonWriter.WriteStartArray();
+            return new BFJSONWriterAutoClose(this, "StartPropertyArrayNeedDispose:" + name, JsonWriter.WriteEndArray);
+            }
+
+
+        public BFJSONWriterAutoClose StartArrayNeedDispose()
+            {
+            if (JsonWriter == null)
+                throw new Exception("JsonWriter is NULL.");
+
+            JsonWriter.WriteStartArray();
+            return new BFJSONWriterAutoClose(this, "StartArrayNeedDispose", JsonWriter.WriteEndArray);
+            }
+
+
         /// <summary>
         /// The name argument is never written; array entries have no name.
         /// </summary>

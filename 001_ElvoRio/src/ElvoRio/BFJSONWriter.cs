@@ -62,5 +62,8 @@ namespace ElvoRio {
 
 		private readonly JObject Container = new JObject();
 
+		public BFJSONWriterToJObject(out BFJSONWriterOut outJSON) : base(BFJSONWriterFormattingEnum.Minified, out outJSON) {
+		}
+
 	}
 }

@@ -34,6 +34,16 @@ namespace ElvoRio
             }
 
 
+        public static void Write(string message, [CallerMemberName] string callerMemberName = "", [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0)
+            {
+            }
+
+
+        public static void Write(string message, BFPublicEnums.BFLogModeEnum mode, [CallerMemberName] string callerMemberName = "", [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0)
+            {
+            }
+
+
         public static void Write(string message, BFPublicEnums.BFLogModeEnum mode, BFPublicEnums.BFLogLevelEnum level, [CallerMemberName] string callerMemberName = "", [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0)
             {
             }

@@ -127,7 +127,7 @@ namespace ElvoRio
 		/// <param name="callerMemberName">Used internally.</param>
 		/// <param name="callerFilePath">Used internally.</param>
 		/// <param name="callerLineNumber">Used internally.</param>
-		public static void HandleErrorTHREADSAFE(string message, Exception ex, WelsaRoEnums.WelsaRoToastModeEnum toastMode, WelsaRoEnums.WelsaRoSubmitToAppCenterModeEnum submitToAppCenterMode, [CallerMemberName] string callerMemberName = "", [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0)
+		public static void HandleErrorTHREADSAFE(string message, Exception ex, WelsaRoEnums.WelsaRoToastModeEnum toastMode = WelsaRoEnums.WelsaRoToastModeEnum.ShowToast, WelsaRoEnums.WelsaRoSubmitToAppCenterModeEnum submitToAppCenterMode = WelsaRoEnums.WelsaRoSubmitToAppCenterModeEnum.SubmitToAppCenterAsError, [CallerMemberName] string callerMemberName = "", [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0)
 		{
 			try
 			{

@@ -123,7 +123,7 @@ namespace ElvoRio
                 {
                     // Runs only when the app supports WiFi management and the subclass overrides
                     // AppNeedsWiFiManagementShowOnStart to return true.
-                    await WelsaRo.ShowManageWiFiNetworksDialogAsyncUITHREADONLY();
+                    await WelsaRo.ShowManageWiFiNetworksDialogAsyncUITHREADONLY(null);
                 }
 
                 // Navigation bar colour
@@ -210,7 +210,7 @@ namespace ElvoRio
 
                 // A non-success status becomes an exception, so it is reported through the catch
                 // below and the method returns false.
-                if (responseBFAPI.Status != BFPublicEnums.BFAPIStatusEnum.Success)
+                if (responseBFAPI.Status != BFPublicEnums.BFAPIResponseStatusEnum.Success)
                 {
                     throw new Exception("Failed to register your device for push." + Environment.NewLine + responseBFAPI.Message);
                 }

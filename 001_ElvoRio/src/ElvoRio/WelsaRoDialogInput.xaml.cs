@@ -10,7 +10,7 @@ namespace ElvoRio
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WelsaRoDialogInput : WelsaRoDialogBASE
     {
-        public static async Task<WelsaRoDialogResult> ShowDialogAsync(ContentPage pageOwner, string title, string text, Keyboard keyboard, bool isPassword, int entryWidth, int maxLength, string defaultValue, TextChangeModeEnum textChangeMode, ValueCheckModeEnum valueCheckMode)
+        public static async Task<WelsaRoDialogResult> ShowDialogAsync(ContentPage pageOwner, string title, string text, Keyboard keyboard, bool isPassword, int entryWidth = -1, int maxLength = int.MaxValue, string defaultValue = "", TextChangeModeEnum textChangeMode = TextChangeModeEnum.NoChanges, ValueCheckModeEnum valueCheckMode = ValueCheckModeEnum.EmptyValueAllowed)
         {
             return await CreateAndWaitForDialogAsync(pageOwner, delegate () { return new WelsaRoDialogInput(title, text, keyboard, isPassword, entryWidth, maxLength, defaultValue, textChangeMode, valueCheckMode); });
         }

@@ -3,7 +3,6 @@ namespace GalriRix
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
 
-	[XamlFilePath("ElvoRioLINKED\\XamarinShell\\Styles\\DefaultTheme.xaml")]
 	public partial class DefaultTheme : ResourceDictionary
 	{
 		/// <summary>
@@ -13,6 +12,14 @@ namespace GalriRix
 		{
 			// Must run first; before it the dictionary holds no styles.
 			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Loads the XAML resources for this theme dictionary at runtime.
+		/// </summary>
+		private void __InitComponentRuntime()
+		{
+			Extensions.LoadFromXaml(this, typeof(DefaultTheme));
 		}
 	}
 }

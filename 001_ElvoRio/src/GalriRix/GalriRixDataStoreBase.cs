@@ -275,7 +275,7 @@ namespace GalriRix
                     return apiDataNode;
                 }
 
-                if (response.Status != BFWebResponseStatus.Success)
+                if (response.Status != BFPublicEnums.BFAPIResponseStatusEnum.Success)
                 {
                     WelsaRo.ShowToastWithoutAppCenterErrorLogTHREADSAFE(response.Message);
                     return apiDataNode;

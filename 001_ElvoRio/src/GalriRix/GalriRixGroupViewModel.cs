@@ -1,6 +1,6 @@
 using ElvoRio;
-using ElvoRio.BFPublicEnums;
-using ElvoRio.WelsaRoEnums;
+using static ElvoRio.BFPublicEnums;
+using static ElvoRio.WelsaRoEnums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -117,7 +117,7 @@ namespace GalriRix
                 return false;
             }
 
-            var msgRequest = new BFAPIRequestV2(BFProductID.CloudShow, Common.ConstantsBASE.AppID);
+            var msgRequest = new BFAPIRequestV2(BFPublicEnums.BFProductID.CloudShow, Common.ConstantsBASE.AppID);
             msgRequest.AddAuthenticationDataManuallyDONOTUSE(givenEmailAddress, givenPassword, givenUserLoginToken);
             msgRequest.JSONWriter.AddPropertyGuid("twoFactorID", givenTwoFactorID);
             msgRequest.JSONWriter.AddPropertyString("twoFactorCode", givenTwoFactorCode);
@@ -237,7 +237,7 @@ namespace GalriRix
         private async Task<string> DoAuthenticationGetTwoFactorCodeAsync(string twoFactorMessage, bool showErrorDialogsIfNeeded)
         {
             // The numeric, numbers-only input keeps the code to digits.
-            var inputResult = await WelsaRoDialogInput.ShowDialogAsync(null, "Two-Factor Authentication", twoFactorMessage, keyboardType: Keyboard.Numeric, isPassword: false, maxLength: 150, lines: 6, icon: "", textChangeMode: WelsaRoDialogInput.TextChangeModeEnum.NumbersOnly, valueCheckMode: WelsaRoDialogInput.ValueCheckModeEnum.ValueRequired);
+            var inputResult = await WelsaRoDialogInput.ShowDialogAsync(null, "Two-Factor Authentication", twoFactorMessage, keyboard: Keyboard.Numeric, isPassword: false, maxLength: 150, textChangeMode: WelsaRoDialogInput.TextChangeModeEnum.NumbersOnly, valueCheckMode: WelsaRoDialogInput.ValueCheckModeEnum.ValueRequired);
             if (!inputResult.IsOK) return "";
 
             if (String.IsNullOrWhiteSpace(inputResult.Value))

@@ -1,5 +1,5 @@
 using ElvoRio;
-using ElvoRio.BFPublicEnums;
+using static ElvoRio.BFPublicEnums;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

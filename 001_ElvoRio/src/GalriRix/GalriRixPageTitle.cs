@@ -1,4 +1,4 @@
-using ElvoRio.BFPublicEnums;
+using static ElvoRio.BFPublicEnums;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

@@ -113,7 +113,7 @@ namespace GalriRix
                 route = navState.Replace(BaseRoute, "").Trim(new char[] { '/' });
             }
 
-            var pieces = route.SplitOrdinalIgnoreCase(RouteIDSeparator);
+            var pieces = route.SplitOrdinalIgnoreCase(RouteIDSeparator, true);
             // An odd piece count, such as the bare "owner" produced when there is no owner ID,
             // yields no IDs. The GUIDs' own hyphens are unaffected by the "_" split.
             if (pieces != null && pieces.Length % 2 == 0)

@@ -1,5 +1,5 @@
 using ElvoRio;
-using ElvoRio.WelsaRoPush;
+using static ElvoRio.WelsaRoPush;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,5 +1,5 @@
 using ElvoRio;
-using ElvoRio.WelsaRoEnums;
+using static ElvoRio.WelsaRoEnums;
 using System;
 using CrossStoreReview = Plugin.StoreReview.CrossStoreReview;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Android.App;
 using Android.OS;
 using ElvoRio;
-using ElvoRio.WelsaRoEnums;
+using static ElvoRio.WelsaRoEnums;
 using Firebase;
 
 namespace WelsaRoAndroid

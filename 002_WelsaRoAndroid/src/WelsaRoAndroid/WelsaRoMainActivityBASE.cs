@@ -2,7 +2,7 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using ElvoRio;
-using ElvoRio.WelsaRoPush;
+using static ElvoRio.WelsaRoPush;
 using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup;
 using System;

@@ -1,6 +1,6 @@
 using Android.App;
 using ElvoRio;
-using ElvoRio.WelsaRoPush;
+using static ElvoRio.WelsaRoPush;
 using Firebase.Messaging;
 using System;
 using Xamarin.Forms;

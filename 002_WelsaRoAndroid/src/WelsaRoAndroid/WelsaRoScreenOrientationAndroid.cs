@@ -2,7 +2,7 @@ using Android.Content.PM;
 using Android.Runtime;
 using Android.Views;
 using ElvoRio;
-using ElvoRio.WelsaRoPush;
+using static ElvoRio.WelsaRoPush;
 using Xamarin.Forms.Platform.Android;
 
 namespace WelsaRoAndroid

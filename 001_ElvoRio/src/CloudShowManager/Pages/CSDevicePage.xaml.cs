@@ -1,5 +1,4 @@
 using ElvoRio;
-using CloudShowCommon;
 using CloudShowManager.ViewModels;
 using Xamarin.Forms;
 

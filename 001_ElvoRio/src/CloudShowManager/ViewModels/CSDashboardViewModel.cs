@@ -175,7 +175,7 @@ namespace CloudShowManager.ViewModels
 
                 // Send the request.
                 var response = await request.SendRequestNoWindowASYNC(BFPublicEnums.BFAPIFunctionEnum.CloudShow_PairDevice, null, VersionTracking.CurrentVersion);
-                if(response.Status != BFAPIResponseV2.ResponseStatusEnum.OK)
+                if(response.Status != BFPublicEnums.BFAPIResponseStatusEnum.OK)
                 {
                     // Show an error to the user.
                     await WelsaRoDialogAlert.ShowDialogErrorAsync("An error has occurred while pairing your device." + Environment.NewLine + response.Message);

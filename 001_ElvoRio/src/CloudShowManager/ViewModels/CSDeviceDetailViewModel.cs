@@ -135,7 +135,7 @@ namespace CloudShowManager.ViewModels
                 // Send the request.
                 var response = await request.SendRequestNoWindowASYNC(BFPublicEnums.BFAPIFunctionEnum.CloudShow_RunDeviceCommand, null, VersionTracking.CurrentVersion);
                 if(response == null) throw new Exception("Response is NULL.");
-                if(response.Status != BFAPIResponseV2.ResponseStatusEnum.OK)
+                if(response.Status != BFPublicEnums.BFAPIResponseStatusEnum.OK)
                 {
                     WelsaRo.ShowToastWithoutAppCenterErrorLogTHREADSAFE("An error has occurred while sending the command." + Environment.NewLine + response.Message);
                     return;
@@ -184,7 +184,7 @@ namespace CloudShowManager.ViewModels
                 // Send the request.
                 var response = await request.SendRequestNoWindowASYNC(BFPublicEnums.BFAPIFunctionEnum.CloudShow_SetDeviceName, null, VersionTracking.CurrentVersion);
                 if(response == null) throw new Exception("Response is NULL.");
-                if(response.Status != BFAPIResponseV2.ResponseStatusEnum.OK)
+                if(response.Status != BFPublicEnums.BFAPIResponseStatusEnum.OK)
                 {
                     // Show an error to the user.
                     WelsaRo.ShowToastWithoutAppCenterErrorLogTHREADSAFE("An error has occurred while trying to rename your device." + Environment.NewLine + response.Message);
@@ -225,7 +225,7 @@ namespace CloudShowManager.ViewModels
                 // Get the list of templates.
                 var responseGetTemplates = await request.SendRequestNoWindowASYNC(BFPublicEnums.BFAPIFunctionEnum.CloudShow_GetTemplates, null, VersionTracking.CurrentVersion);
                 if(responseGetTemplates == null) throw new Exception("ResponseGetTemplates is NULL.");
-                if(responseGetTemplates.Status != BFAPIResponseV2.ResponseStatusEnum.OK)
+                if(responseGetTemplates.Status != BFPublicEnums.BFAPIResponseStatusEnum.OK)
                 {
                     // Show an error to the user.
                     await WelsaRoDialogAlert.ShowDialogErrorAsync("An error has occurred while getting the templates." + Environment.NewLine + responseGetTemplates.Message);
@@ -261,7 +261,7 @@ namespace CloudShowManager.ViewModels
                 // Send the request.
                 var responseSetTemplate = await request2.SendRequestNoWindowASYNC(BFPublicEnums.BFAPIFunctionEnum.CloudShow_SetDeviceTemplate, null, VersionTracking.CurrentVersion);
                 if(responseSetTemplate == null) throw new Exception("ResponseSetTemplate is NULL.");
-                if(responseSetTemplate.Status != BFAPIResponseV2.ResponseStatusEnum.OK)
+                if(responseSetTemplate.Status != BFPublicEnums.BFAPIResponseStatusEnum.OK)
                 {
                     // Show an error to the user.
                     await WelsaRoDialogAlert.ShowDialogErrorAsync("An error has occurred while trying to set this device's template." + Environment.NewLine + responseSetTemplate.Message);
@@ -304,7 +304,7 @@ namespace CloudShowManager.ViewModels
                 // Send the request.
                 var response = await request.SendRequestNoWindowASYNC(BFPublicEnums.BFAPIFunctionEnum.CloudShow_GetDevices, null, VersionTracking.CurrentVersion);
                 if(response == null) throw new Exception("Response is NULL.");
-                if(response.Status != BFAPIResponseV2.ResponseStatusEnum.OK)
+                if(response.Status != BFPublicEnums.BFAPIResponseStatusEnum.OK)
                 {
                     // Show an error to the user.
                     await WelsaRoDialogAlert.ShowDialogErrorAsync("An error has occurred while trying to refresh your device." + Environment.NewLine + response.Message);

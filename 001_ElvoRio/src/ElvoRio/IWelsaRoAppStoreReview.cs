@@ -1,0 +1,7 @@
+namespace ElvoRio
+{
+	public interface IWelsaRoAppStoreReview
+	{
+		void OpenAppStoreReviewWindowMAINTHREADONLY();
+	}
+}

@@ -1,0 +1,8 @@
+namespace ElvoRio
+{
+	public interface IWelsaRoNotificationSetup
+	{
+		void OpenNotificationSettings(string channelID);
+		string GetSoundResourceUri(string sound);
+	}
+}
