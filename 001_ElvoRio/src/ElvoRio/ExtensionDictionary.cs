@@ -60,7 +60,7 @@ namespace ElvoRio
             }
         }
 
-        public static TValue GetValueForKeySAFE<TKey, TValue>(this IDictionary<TKey, TValue> dict, TKey key, TValue valueIfKeyMissing)
+        public static TValue GetValueForKeySAFE<TKey, TValue>(this IDictionary<TKey, TValue> dict, TKey key, TValue valueIfKeyMissing = default)
         {
             TValue value;
 

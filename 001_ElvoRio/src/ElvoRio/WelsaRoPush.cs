@@ -55,8 +55,8 @@ namespace ElvoRio
             /// </summary>
             public readonly Dictionary<string, string> CustomData = new Dictionary<string, string>();
 
-            public enum PushCallbackSourceEnum { NotificationService, UserTapped }
-            public enum PushNotificationModeEnum { Foreground, BackgroundSilent }
+            public enum PushCallbackSourceEnum { AppRunning, UserNotification }
+            public enum PushNotificationModeEnum { BFPush, LocalNotification }
 
             /////////////////////////////////////////////////////////////////
 

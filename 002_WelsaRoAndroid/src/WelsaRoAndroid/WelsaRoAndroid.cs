@@ -4,6 +4,8 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(WelsaRoAndroid.WelsaRoAndroid))]
+
 namespace WelsaRoAndroid
 {
     /// <summary>

@@ -5,6 +5,8 @@ using Android.Net;
 using ElvoRio;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(WelsaRoAndroid.WelsaRoAndroidNotifications))]
+
 namespace WelsaRoAndroid
 {
     /// <summary>

@@ -3,6 +3,8 @@ using static ElvoRio.WelsaRoEnums;
 using System;
 using CrossStoreReview = Plugin.StoreReview.CrossStoreReview;
 
+[assembly: Xamarin.Forms.Dependency(typeof(WelsaRoAndroid.WelsaRoAppStoreReviewAndroid))]
+
 namespace WelsaRoAndroid
 {
     public class WelsaRoAppStoreReviewAndroid : IWelsaRoAppStoreReview

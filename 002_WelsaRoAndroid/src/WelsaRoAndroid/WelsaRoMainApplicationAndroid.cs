@@ -5,7 +5,6 @@ using Android.Runtime;
 namespace WelsaRoAndroid
 {
     [System.Reflection.Obfuscation(Feature = "renaming", ApplyToMembers = false, Exclude = true)]
-    [Application(Label = "CloudShow Manager", Debuggable = false)]
     public class WelsaRoMainApplicationAndroid : Android.App.Application
     {
         /// <summary>

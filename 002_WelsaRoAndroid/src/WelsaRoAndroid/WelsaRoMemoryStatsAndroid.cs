@@ -2,6 +2,8 @@ using ElvoRio;
 using System;
 using System.Runtime;
 
+[assembly: Xamarin.Forms.Dependency(typeof(WelsaRoAndroid.WelsaRoMemoryStatsAndroid))]
+
 namespace WelsaRoAndroid
 {
     public class WelsaRoMemoryStatsAndroid : IWelsaRoMemoryStats

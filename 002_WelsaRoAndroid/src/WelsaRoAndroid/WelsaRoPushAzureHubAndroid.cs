@@ -5,6 +5,8 @@ using ElvoRio;
 using WindowsAzure.Messaging;
 using Android.Gms.Common;
 
+[assembly: Xamarin.Forms.Dependency(typeof(WelsaRoAndroid.WelsaRoPushAzureHubAndroid))]
+
 namespace WelsaRoAndroid
 {
     public class WelsaRoPushAzureHubAndroid : IWelsaRoPushAzureHub

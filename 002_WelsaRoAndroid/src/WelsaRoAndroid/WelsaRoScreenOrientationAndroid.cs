@@ -5,6 +5,8 @@ using ElvoRio;
 using static ElvoRio.WelsaRoPush;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.Dependency(typeof(WelsaRoAndroid.WelsaRoScreenOrientationAndroid))]
+
 namespace WelsaRoAndroid
 {
     public class WelsaRoScreenOrientationAndroid : ElvoRio.IWelsaRoScreenOrientation

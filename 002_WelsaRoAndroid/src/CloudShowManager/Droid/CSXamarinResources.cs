@@ -1,6 +1,8 @@
 using System;
 using ElvoRio;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CloudShowManager.Droid.CSXamarinResources))]
+
 namespace CloudShowManager.Droid
 {
     public class CSXamarinResources : IWelsaRoResources

@@ -29,7 +29,7 @@ namespace CloudShowManager.Droid
         protected override void OnCreateLoadApplication()
         {
             // The app identifier passed here selects which product the shared App runs as.
-            LoadApplication(new App(BFPublicEnums.BFAPIAppIDEnum.CloudShowMgr));
+            LoadApplication(new App(BFPublicEnums.BFAPIAppIDEnum.CloudShowManager_Xamarin_GoogleAndroid_AzureHub));
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using WelsaRoAndroid;
 namespace CloudShowManager.Droid
 {
     [Obfuscation(Exclude = true, ApplyToMembers = true, Feature = "renaming")]
+    [Application(Label = "CloudShow Manager", Debuggable = false)]
     public class MainApplication : WelsaRoMainApplicationAndroid
     {
         /// <summary>
