@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds everything and runs the tests.
+# Builds everything and runs the tests (they start the server stand-in themselves).
 set -euo pipefail
 cd "$(dirname "$0")"
+bash stubs/setup.sh
 dotnet test CloudShowManager.sln

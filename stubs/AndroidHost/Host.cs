@@ -71,11 +71,14 @@ namespace AndroidHost
             Activity.Intent = new Intent("android.intent.action.MAIN");
             while (PopupNavigation.Instance.PopupStack.Count > 0) PopupNavigation.Instance.PopAsync(false);
             Forms.PendingDialogs.Clear();
-            Forms.MainPageReplacing += page => PrintScreen();
+            // While the app starts, each page it shows is printed before the next replaces it.
+            var launching = true;
+            Forms.MainPageReplacing += page => { if (launching) PrintScreen(); };
             Looper.Post(() => Call(Activity, "OnCreate", (Bundle)null));
             Looper.RunOnce(TimeSpan.Zero);
             PrintScreen();
             Settle();
+            launching = false;
             if (Screen() != LastScreen) PrintScreen();
         }
 
@@ -105,8 +108,15 @@ namespace AndroidHost
             while (DateTime.UtcNow < deadline)
             {
                 Looper.RunOnce(TimeSpan.FromMilliseconds(10));
-                if (Volatile.Read(ref HttpInFlight) == 0 && DateTime.UtcNow - Looper.LastActivityUtc > TimeSpan.FromMilliseconds(250)) break;
+                if (Volatile.Read(ref HttpInFlight) == 0 && BusyPoolThreads() == 0 && DateTime.UtcNow - Looper.LastActivityUtc > TimeSpan.FromMilliseconds(400)) break;
             }
+        }
+
+        private static int BusyPoolThreads()
+        {
+            ThreadPool.GetAvailableThreads(out var workers, out var ports);
+            ThreadPool.GetMaxThreads(out var maxWorkers, out var maxPorts);
+            return maxWorkers - workers + maxPorts - ports;
         }
 
         /// <summary>Runs the UI thread while no command comes; prints the screen when it changes by itself.</summary>
