@@ -3,4 +3,5 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 bash stubs/setup.sh
-dotnet test CloudShowManager.sln
+dotnet build CloudShowManager.sln -nologo -v q -clp:ErrorsOnly
+dotnet test CloudShowManager.sln --no-build
