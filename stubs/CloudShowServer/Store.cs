@@ -32,6 +32,7 @@ namespace CloudShowServer
             try
             {
                 var user = CheckAuth(function, request);
+                Console.WriteLine(function + " by " + user["email"]);
                 switch (function)
                 {
                     case "Authenticate": Authenticate(user, request, writer); break;

@@ -45,10 +45,11 @@ namespace CloudShowManager.Tests
             return output.Result + error.Result;
         }
 
-        /// <summary>What the screen showed after the given command (up to the next one).</summary>
-        public static string After(string transcript, string command)
+        /// <summary>What the screen showed after the nth run of the given command (up to the next one).</summary>
+        public static string After(string transcript, string command, int nth = 1)
         {
-            var start = transcript.LastIndexOf("> " + command + "\n", StringComparison.Ordinal);
+            var start = -1;
+            for (int i = 0; i < nth; i++) start = transcript.IndexOf("> " + command + "\n", start + 1, StringComparison.Ordinal);
             Assert.True(start >= 0, "command not run: " + command + "\n" + transcript);
             var end = transcript.IndexOf("\n> ", start + 1, StringComparison.Ordinal);
             return end < 0 ? transcript.Substring(start) : transcript.Substring(start, end - start);
