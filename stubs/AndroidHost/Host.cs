@@ -32,7 +32,6 @@ namespace AndroidHost
         private Activity Activity;
         private Assembly AppAssembly;
         private FirebaseMessagingService MessagingService;
-        private bool FlyoutOpen;
         private bool Sleeping;
         private string LastScreen = "";
         private static int HttpInFlight;
@@ -193,12 +192,12 @@ namespace AndroidHost
                 case "cancel": return Answer(null, false);
                 case "pull": return Pull();
                 case "back":
-                    FlyoutOpen = false;
-                    Activity.OnBackPressed();
+                    if (XApplication.Current.MainPage is Shell open && open.FlyoutIsPresented) open.FlyoutIsPresented = false;
+                    else Activity.OnBackPressed();
                     return null;
                 case "flyout":
-                    if (!(XApplication.Current.MainPage is Shell)) return "no flyout on this screen";
-                    FlyoutOpen = true;
+                    if (!(XApplication.Current.MainPage is Shell shell)) return "no flyout on this screen";
+                    shell.FlyoutIsPresented = true;
                     return null;
                 case "push": return Push(rest);
                 case "open": return Open();
@@ -384,7 +383,7 @@ namespace AndroidHost
             return app.MainPage;
         }
 
-        private Shell FlyoutShell => FlyoutOpen && PopupNavigation.Instance.PopupStack.Count == 0 ? XApplication.Current.MainPage as Shell : null;
+        private static Shell FlyoutShell => PopupNavigation.Instance.PopupStack.Count == 0 && XApplication.Current.MainPage is Shell shell && shell.FlyoutIsPresented ? shell : null;
 
         private IEnumerable<Element> Roots()
         {
@@ -484,7 +483,7 @@ namespace AndroidHost
                     var target = element;
                     Add(FlyoutTitle(target), () =>
                     {
-                        FlyoutOpen = false;
+                        shell.FlyoutIsPresented = false;
                         if (target is MenuItem menu) ((IMenuItemController)menu).Activate();
                         else ((IShellController)shell).OnFlyoutItemSelected(target);
                     });
@@ -687,7 +686,7 @@ namespace AndroidHost
                 case ListView list:
                     foreach (var (cell, _, row) in Cells(list))
                     {
-                        if (row < 0) sb.AppendLine(indent + "## " + CellText(cell));
+                        if (row < 0) sb.AppendLine(indent + "## " + CellText(cell) + CellImages(cell));
                         else sb.AppendLine(indent + "- " + CellText(cell) + CellImages(cell));
                     }
                     if (list.IsRefreshing) sb.AppendLine(indent + "(refreshing)");

@@ -59,6 +59,10 @@ namespace GalriRix
             where TOwner : GalriRixModelBase
             where TItem : GalriRixModelBase
         {
+            // Navigated fires after every route change and lets the presented content page load
+            // and set its title, so it is hooked before the first navigation below.
+            Shell.Current.Navigated -= Current_Navigated; // We need to remove first as the setup function can be called multiple times
+            Shell.Current.Navigated += Current_Navigated;
             // Only the org-based setup uses the picker. Other owner types go straight to loading
             // groups for the cached owner ID.
             bool isOrgBased = typeof(TOwner) == typeof(GalriRixOrg<TItem>);
@@ -89,11 +93,6 @@ namespace GalriRix
                     await LoadGroupData(dataStore, orgID);
                 }
             }
-
-            // Navigated fires after every route change and lets the presented content page load
-            // and set its title.
-            Shell.Current.Navigated -= Current_Navigated; // We need to remove first as the setup function can be called multiple times
-            Shell.Current.Navigated += Current_Navigated;
         }
 
         public async Task LoadGroupData<TOwner, T>(IGalriRixDataStore<TOwner, T> dataStore, Guid orgID)
