@@ -655,7 +655,7 @@ namespace AndroidHost
             switch (element)
             {
                 case GalriRix.BFSettingsLabel setting:
-                    sb.AppendLine(indent + setting.Title + ": " + setting.Detail);
+                    sb.AppendLine(indent + setting.Title + ": " + setting.Detail + (string.IsNullOrEmpty(setting.IconName) ? "" : " (" + setting.IconName + "48)"));
                     return;
                 case Label label:
                     var text = label.FormattedText?.ToString() ?? label.Text;

@@ -27,7 +27,10 @@ namespace CloudShowManager.Tests
         }
 
         /// <summary>Starts the app, types the commands, ends the input and returns all the phone showed.</summary>
-        public string Run(params string[] commands)
+        public string Run(params string[] commands) => Run(null, commands);
+
+        /// <summary>As Run, telling each line to onLine as the phone prints it.</summary>
+        public string Run(Action<string> onLine, params string[] commands)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(Root, "stubs/AndroidHost/bin/Debug/net10.0/AndroidHost.dll"))
             {
@@ -37,7 +40,17 @@ namespace CloudShowManager.Tests
             };
             start.Environment["XDG_DATA_HOME"] = DataHome;
             using var process = Process.Start(start);
-            var output = process.StandardOutput.ReadToEndAsync();
+            var output = System.Threading.Tasks.Task.Run(() =>
+            {
+                var all = new System.Text.StringBuilder();
+                string line;
+                while ((line = process.StandardOutput.ReadLine()) != null)
+                {
+                    all.Append(line).Append('\n');
+                    onLine?.Invoke(line);
+                }
+                return all.ToString();
+            });
             var error = process.StandardError.ReadToEndAsync();
             foreach (var command in commands) process.StandardInput.WriteLine(command);
             process.StandardInput.Close();
@@ -86,6 +99,7 @@ namespace CloudShowManager.Tests
 
         public void Dispose()
         {
+            if (Process.HasExited) return;
             Process.Kill(true);
             Process.WaitForExit();
             if (File.Exists(SupportLog)) File.Delete(SupportLog);

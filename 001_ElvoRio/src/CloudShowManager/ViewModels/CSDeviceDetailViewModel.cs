@@ -46,9 +46,12 @@ namespace CloudShowManager.ViewModels
         /// The layout's children are replaced on every call, so it can be called again after each
         /// server update.
         /// </summary>
+        private StackLayout _parentInfoLayout;
+
         public CSDeviceViewModel Initialize(StackLayout parentInfoLayout, CSDevice device)
         {
             base.Initialize(device);
+            _parentInfoLayout = parentInfoLayout;
 
 			void AddItemImage(string title, string label, string imageName)
             {
@@ -74,7 +77,7 @@ namespace CloudShowManager.ViewModels
             AddItemLabel("Make", device.Make);
             AddItemLabel("Model", device.Model);
             // The icon name is built from the device type, e.g. type "TV" gives "DeviceTV".
-            AddItemImage("Device Type", "Device", "Device" + device.DeviceType);
+            AddItemImage("Device Type", device.DeviceType, "Device" + device.DeviceType);
             AddItemLabel("Device OS", device.DeviceOS);
             AddItemLabel("Client Version", device.ClientVersion);
             // TemplateName is read for its length and must not be null; an empty name is shown as
@@ -354,7 +357,7 @@ namespace CloudShowManager.ViewModels
             if(!device.IsValid) return false;
 
             // This calls the base Initialize only, so the detail layout is not rebuilt here.
-            Initialize(device);
+            Initialize(_parentInfoLayout, device);
 
             return await App.DataStore.RefreshAsync();
         }
