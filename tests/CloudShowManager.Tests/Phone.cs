@@ -68,6 +68,15 @@ namespace CloudShowManager.Tests
             return end < 0 ? transcript.Substring(start) : transcript.Substring(start, end - start);
         }
 
+        /// <summary>Changes a value in the stand-in phone's secure storage, as a user with a file manager could.</summary>
+        public void SetSecureSetting(string key, string value)
+        {
+            static string B64(string text) => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
+            var path = Path.Combine(DataHome, "CloudShowManagerStandIn", "securestorage.txt");
+            var lines = File.ReadAllLines(path).Where(l => !l.StartsWith(B64(key) + " ")).Append(B64(key) + " " + B64(value));
+            File.WriteAllLines(path, lines);
+        }
+
         public void Dispose() => Directory.Delete(DataHome, true);
     }
 
