@@ -80,7 +80,24 @@ namespace Android.App
     public class Activity : Context
     {
         public Intent Intent { get; set; }
-        public Content.PM.ScreenOrientation RequestedOrientation { get; set; } = Content.PM.ScreenOrientation.User;
+        private Content.PM.ScreenOrientation Orientation = Content.PM.ScreenOrientation.User;
+
+        /// <summary>The phone turns its display to a requested fixed orientation.</summary>
+        public Content.PM.ScreenOrientation RequestedOrientation
+        {
+            get => Orientation;
+            set
+            {
+                Orientation = value;
+                switch (value)
+                {
+                    case Content.PM.ScreenOrientation.Portrait: StandIn.Phone.Rotation = Views.SurfaceOrientation.Rotation0; break;
+                    case Content.PM.ScreenOrientation.Landscape: StandIn.Phone.Rotation = Views.SurfaceOrientation.Rotation90; break;
+                    case Content.PM.ScreenOrientation.ReversePortrait: StandIn.Phone.Rotation = Views.SurfaceOrientation.Rotation180; break;
+                    case Content.PM.ScreenOrientation.ReverseLandscape: StandIn.Phone.Rotation = Views.SurfaceOrientation.Rotation270; break;
+                }
+            }
+        }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnNewIntent(Intent intent) => Intent = intent;
@@ -427,7 +444,24 @@ namespace Android.Views
 
     public class View : Java.Lang.Object
     {
+        public class LongClickEventArgs : EventArgs
+        {
+            public bool Handled { get; set; }
+        }
+
         public event EventHandler<TouchEventArgs> Touch;
+        public event EventHandler<LongClickEventArgs> LongClick;
+
+        public bool LongClickable { get; set; }
+
+        /// <summary>A long press on the view: the LongClick handlers run when it is long-clickable.</summary>
+        public bool PerformLongClick()
+        {
+            if (!LongClickable) return false;
+            var args = new LongClickEventArgs();
+            LongClick?.Invoke(this, args);
+            return args.Handled;
+        }
 
         public int Width { get; set; }
         public int Height { get; set; }

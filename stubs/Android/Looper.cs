@@ -13,7 +13,7 @@ namespace Android.OS
 
         private readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
         private readonly List<(DateTime Due, Action Action)> Delayed = new List<(DateTime, Action)>();
-        private readonly Thread UIThread;
+        private Thread UIThread;
 
         private Looper(Thread thread) { UIThread = thread; }
 
@@ -58,6 +58,9 @@ namespace Android.OS
         /// <summary>Runs what is due, waiting up to maxWait for something to do. True if anything ran.</summary>
         public bool RunOnce(TimeSpan maxWait)
         {
+            // Whichever thread runs the loop is the UI thread.
+            UIThread = Thread.CurrentThread;
+            SetSynchronizationContext(this);
             bool ran = false;
             List<Action> due = new List<Action>();
             lock (Delayed)

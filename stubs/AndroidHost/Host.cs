@@ -39,6 +39,9 @@ namespace AndroidHost
 
         public bool HasQuit { get; private set; }
 
+        /// <summary>Whether busy thread-pool threads count as unsettled work (not when the phone shares a process with others).</summary>
+        public bool WatchThreadPool { get; set; } = true;
+
         /// <summary>Everything printed, for a caller that reads it back.</summary>
         public StringBuilder Transcript { get; } = new StringBuilder();
 
@@ -107,7 +110,7 @@ namespace AndroidHost
             while (DateTime.UtcNow < deadline)
             {
                 Looper.RunOnce(TimeSpan.FromMilliseconds(10));
-                if (Volatile.Read(ref HttpInFlight) == 0 && BusyPoolThreads() == 0 && DateTime.UtcNow - Looper.LastActivityUtc > TimeSpan.FromMilliseconds(400)) break;
+                if (Volatile.Read(ref HttpInFlight) == 0 && (!WatchThreadPool || BusyPoolThreads() == 0) && DateTime.UtcNow - Looper.LastActivityUtc > TimeSpan.FromMilliseconds(400)) break;
             }
         }
 

@@ -115,6 +115,9 @@ namespace CloudShowManager.Droid {
 
             // aapt resource value: 0x7f070000
             public const int CS2SplashIcon = 2131165184;
+
+            // aapt resource value: 0x7f070001
+            public const int CS2NotificationIcon = 2131165185;
         }
 
         public class Layout {
