@@ -154,10 +154,11 @@ namespace ElvoRio
 					using (CryptoStream cryptoStream = new CryptoStream(memoryStream, alg.CreateDecryptor(), CryptoStreamMode.Read))
 					{
 						byte[] array = new byte[data.Length * 2];
-						// Plaintext cannot be longer than the ciphertext, so reading data.Length
-						// bytes is the limit; this is one Read call, and its count sets the output
-						// length.
-						int num = cryptoStream.Read(array, 0, data.Length);
+						// Plaintext cannot be longer than the ciphertext, so data.Length bytes is
+						// the limit. A Read may return fewer bytes than are left, so it is
+						// repeated until the stream ends, and the total sets the output length.
+						int num = 0, read;
+						while (num < data.Length && (read = cryptoStream.Read(array, num, data.Length - num)) > 0) num += read;
 						if (num == 0)
 						{
 							// Zero decrypted bytes is treated as failure even though padding could

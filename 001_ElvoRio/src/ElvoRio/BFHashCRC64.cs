@@ -48,9 +48,9 @@ namespace ElvoRio
 				// Calculate the CRC64.
 				crcValue = 0xffffffffffffffff;
 
-				// The loop runs up to length used as an end index, not as a count from indexStart,
-				// and no final inversion is applied, so callers must invert the result themselves.
-				for (int i = indexStart; i < length; ++i)
+				// The loop covers length bytes from indexStart. No final inversion is applied, so
+				// callers must invert the result themselves.
+				for (int i = indexStart; i < indexStart + length; ++i)
 					crcValue = crc_tableCRC64[(crcValue ^ data[i]) & 0xFF] ^ (crcValue >> 8);
 
 				return true;
