@@ -5,7 +5,7 @@
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 certs="$here/certs"
-names=(api.slidecast.example www.vendor-support.example)
+names=(api.slidecast.example www.vendor-support.example api.instagram.com graph.instagram.com)
 
 command -v openssl >/dev/null || { apt-get update -qq && apt-get install -y -qq openssl >/dev/null; }
 command -v update-ca-certificates >/dev/null || { apt-get update -qq && apt-get install -y -qq ca-certificates >/dev/null; }

@@ -1,5 +1,5 @@
-// Stand-in for the CloudShow API server and the support-request receiver (neither can be had
-// here). It speaks the app's own BFAPI V2 protocol with the project's classes and answers from the
+// Stand-in for the CloudShow API server, the support-request receiver and Instagram's endpoints
+// (none can be had here). It speaks the app's own BFAPI V2 protocol with the project's classes and answers from the
 // seed file data.json, kept in memory: changes last until it stops.
 using System;
 using System.Collections.Specialized;
@@ -31,6 +31,8 @@ namespace CloudShowServer
                 listen.UseHttps(X509Certificate2.CreateFromPemFile(Path.Combine(certs, "server.crt"), Path.Combine(certs, "server.key")))));
             var app = builder.Build();
 
+            new Instagram((Newtonsoft.Json.Linq.JObject)Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(root, "data.json")))["instagram"]).Map(app);
+
             app.MapPost("/Data/SupportRequest/", async (HttpContext context) =>
             {
                 var form = await context.Request.ReadFormAsync();
@@ -38,7 +40,7 @@ namespace CloudShowServer
                 lock (store) File.AppendAllText(supportLog, entry + Environment.NewLine + "----" + Environment.NewLine);
                 Console.WriteLine("support request received" + Environment.NewLine + entry);
                 return Results.Ok();
-            });
+            }).RequireHost("www.vendor-support.example");
 
             app.MapPost("/{function}/", async (HttpContext context, string function) =>
             {
@@ -58,9 +60,9 @@ namespace CloudShowServer
                 context.Response.Headers[BFAPIV2.BFAPIHeader_CompressionMode] = ((int)mode).ToStringInvariant();
                 context.Response.ContentType = "application/octet-stream";
                 await context.Response.Body.WriteAsync(data);
-            });
+            }).RequireHost("api.slidecast.example");
 
-            Console.WriteLine("CloudShow server stand-in listening on https://127.0.0.1:443");
+            app.Lifetime.ApplicationStarted.Register(() => Console.WriteLine("CloudShow server stand-in listening on https://127.0.0.1:443"));
             app.Run();
         }
     }

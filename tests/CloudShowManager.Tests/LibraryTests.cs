@@ -32,6 +32,14 @@ namespace CloudShowManager.Tests
             var main = "a";
             BFStrings.AppendWithSeparator(ref main, "_", "b");
             Assert.Equal("a_b", main);
+            Assert.Equal("1,234", 1234.ToStringInvariantWithCommas());
+            Assert.True(DateTime.MinValue.IsMinValue());
+            Assert.Equal("x", new List<string> { "x", "y" }.RemoveAtAndReturn(0));
+            var query = new System.Collections.Specialized.NameValueCollection { { "q", "a b&c" }, { "n", "1" } };
+            Assert.Equal("?q=a+b%26c&n=1", query.QueryStringifyUrlEncodeValues());
+            Assert.Equal("a b&c", new Uri("https://x.example/p" + query.QueryStringifyUrlEncodeValues()).QueryParsed()["q"]);
+            Assert.Equal(5, new System.Drawing.Rectangle(0, 0, 10, 4).WidthHalf());
+            Assert.Equal("a|b", new[] { "a", "b" }.Join("|"));
         }
 
         [Fact]
@@ -133,6 +141,220 @@ namespace CloudShowManager.Tests
             Assert.Equal(whole, part);
             Assert.True(BFHash.IsValidHashMD5("900150983cd24fb0d6963f7d28e17f72"));
             Assert.False(BFHash.IsValidHashMD5("xyz"));
+        }
+
+        [Fact]
+        public void XmlIsWrittenAndReadWithNamespaces()
+        {
+            var writer = new BFXMLWriter(false);
+            using (var root = writer.StartSectionNeedDispose("root"))
+            {
+                root.AddString("name", "a<b");
+                root.AddInt("n", 3);
+                root.AddStringAsURLEncoded("u", "a b&c");
+            }
+            var xml = new BFXMLSimple(writer.XML);
+            Assert.Equal("a<b", xml.GetValueString("/root/name"));
+            Assert.Equal(3, xml.GetValueInt("/root/n"));
+            Assert.Equal("a+b%26c", xml.GetValueString("/root/u"));
+
+            var spaced = new BFXMLSimple("<r xmlns:s=\"urn:s\"><s:i id=\"7\">x</s:i><s:i id=\"8\">y</s:i></r>");
+            spaced.AddNamespace("s", "urn:s");
+            Assert.Equal(new[] { "x", "y" }, spaced.GetValueStrings("/r/s:i"));
+            Assert.Equal("7", spaced.GetAttributeString("/r/s:i", "id"));
+            Assert.Throws<Exception>(() => new BFXMLSimple("<r><unclosed></r>"));
+        }
+
+        [Fact]
+        public void HtmlIsStrippedAndEmailTyposAreRejected()
+        {
+            Assert.Equal("Hello World\nnext", BFHTML.RemoveHTML("<p>Hello <b>World</b><br/>next</p>", true, true));
+            Assert.Equal("Go [https://x.example]", BFHTML.RemoveHTML("<a href=\"https://x.example\">Go</a>", true, false, true));
+            Assert.True(BFHTML.ContainsHTML("a <b>x</b>"));
+            Assert.True(BFEmails.CheckEmailAddress("a+b@example.co"));
+            Assert.False(BFEmails.CheckEmailAddress("bob@example.con"));
+            Assert.False(BFEmails.CheckEmailAddress("bob@gmial.com"));
+            Assert.False(BFEmails.CheckEmailAddress("bob@@example.com"));
+            Assert.False(BFEmails.CheckEmailAddress("bob@example"));
+        }
+
+        [Fact]
+        public void TextQueriesMatchWordsPhrasesOperatorsAndPatterns()
+        {
+            var any = new BFTextQuery("red blue", false, false, "");
+            Assert.True(any.IsMatch("a blue car") && !any.IsMatch("green"));
+            var not = new BFTextQuery("red -blue", false, false, "");
+            Assert.True(not.IsMatch("RED car") && !not.IsMatch("red and blue"));
+            var all = new BFTextQuery("+red +blue", false, false, "");
+            Assert.True(all.IsMatch("red blue") && !all.IsMatch("red"));
+            var phrase = new BFTextQuery("\"red car\"", false, true, "");
+            Assert.True(phrase.IsMatch("a red car") && !phrase.IsMatch("a Red car"));
+            var pattern = new BFTextQuery("r.d", true, false, "");
+            Assert.True(pattern.IsUsingRegEx && pattern.IsMatch("rod") && !pattern.IsMatch("rd"));
+            Assert.True(new BFTextQuery("r[d", true, false, "").IsError);
+            Assert.True(new BFTextQuery("(red", false, false, "").IsError);
+        }
+
+        [Fact]
+        public void ACommandLineIsReadBackAsItWasBuilt()
+        {
+            var build = new BFCommandLineBuild();
+            build.AddString("name", "say \"hi\"");
+            build.AddInt("n", 5);
+            build.AddBool("flag", true);
+            build.AddEmpty("go");
+            build.AddString("path", @"C:\dir\");
+            var parse = new BFCommandLineParse("", "app.exe " + build);
+
+            Assert.Equal(new[] { "name", "n", "flag", "go", "path" }, parse.CommandNames);
+            Assert.Equal("say \"hi\"", parse.GetCommandValueSimpleString("name", true));
+            Assert.Equal(5, parse.GetCommandValueSimpleInt("n", true));
+            Assert.True(parse.GetCommandValueSimpleBool("flag", true));
+            Assert.Equal(@"C:\dir\", parse.GetCommandValueSimpleString("path", true));
+            Assert.Throws<Exception>(() => parse.GetCommandValueSimpleString("missing", true));
+            Assert.Throws<Exception>(() => new BFCommandLineBuild().AddEmpty(" "));
+
+            var options = MessagePack.MessagePackSerializerOptions.Standard.WithResolver(MessagePack.Resolvers.StandardResolverAllowPrivate.Instance);
+            var copy = MessagePack.MessagePackSerializer.Deserialize<BFCommandLineParse>(MessagePack.MessagePackSerializer.Serialize(parse, options), options);
+            Assert.Equal(5, copy.GetCommandValueSimpleInt("n", true));
+        }
+
+        [Fact]
+        public void TheConsoleWritesPlainLines()
+        {
+            var original = Console.Out;
+            var output = new System.IO.StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                BFConsole.WriteLine("Café ok", false);
+                BFConsole.WriteLineError(new Exception("bad"), false);
+            }
+            finally
+            {
+                Console.SetOut(original);
+            }
+            Assert.StartsWith("Cafe ok\nbad\n", output.ToString());
+        }
+
+        [Fact]
+        public void ColoursConvertAndBlend()
+        {
+            var hsl = new BFColourHSL(System.Drawing.Color.FromArgb(255, 200, 40, 60));
+            var back = hsl.ToColour(255);
+            Assert.InRange(back.R, 199, 200);
+            Assert.InRange(back.B, 59, 60);
+            Assert.Equal("#1e90ff", BFColourHTML.FromHTML("1E90FF").AsHTML);
+            Assert.Equal("#ffffff", BFColourHTML.FromHTML("not a colour", BFColourHTML.White).AsHTML);
+            var blend = BFColour.BlendColours(new[] { System.Drawing.Color.FromArgb(255, 255, 0, 0), System.Drawing.Color.FromArgb(128, 0, 0, 255) });
+            Assert.InRange(blend.R, 120, 130);
+            Assert.InRange(blend.B, 125, 130);
+        }
+
+        [Fact]
+        public void GeometryMeasuresAndBounds()
+        {
+            var point = new BFPointD(1.5m, 2m) + new BFSizeD(1m, 1m);
+            Assert.Equal((2.5m, 3m), (point.X, point.Y));
+            Assert.Equal(BFPublicEnums.BFOrientationEnum.Landscape, new BFRectangleD(0, 0, 10, 5).Orientation);
+            Assert.Equal(BFPublicEnums.BFOrientationEnum.Portrait, new BFSize(3, 4).Orientation);
+            var bounds = new BFBoundsCalc();
+            Assert.False(bounds.HasValidBounds);
+            bounds.Process(10, 20, 5, 5);
+            bounds.Process(0, 0, 3, 3);
+            Assert.Equal(new System.Drawing.Rectangle(0, 0, 15, 25), bounds.Bounds);
+            Assert.True(new BFCircle(0, 0, 2).Intersects(new BFCircle(3, 0, 1)));
+            Assert.False(new BFCircle(0, 0, 1).Intersects(new BFCircle(5, 0, 1)));
+        }
+
+        [Fact]
+        public void TimingHelpersCountIntervalsAndLimits()
+        {
+            Assert.Equal(90000u, BFInterval.FromSeconds(90).ValueAsMS);
+            Assert.True(BFInterval.FromMS(1000) == BFInterval.FromSeconds(1));
+            Assert.Equal(25m, BFTween.GetTweenValueDecimal(0, 100, 250, 1000));
+            Assert.Equal(20, BFTween.GetTweenValueInt(10, 20, 2000, 1000));
+            var throttle = new BFThrottle("t", 3, false);
+            Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(_ => throttle.IsAllowed()));
+            Assert.True(BFTimeoutMS.Infinite.IsTimeoutInfinite);
+
+            int calls = 0;
+            var cache = new BFCacheSingleValue<int>("c", -1, BFInterval.FromSeconds(60), (int current, out BFPublicEnums.BFCacheSingleValueEnum mode) => { mode = default; return ++calls; });
+            Assert.Equal(new[] { 1, 1, 2 }, new[] { cache.Value, cache.Value, cache.ValueWithRefresh });
+            var failing = new BFCacheSingleValue<int>("f", -1, BFInterval.FromSeconds(60), (int current, out BFPublicEnums.BFCacheSingleValueEnum mode) => throw new InvalidOperationException());
+            Assert.Equal(-1, failing.Value);
+
+            var queue = new BFThreadSafeQueue<int>("q");
+            queue.AddItem(1);
+            queue.AddItemIfNotExists(1);
+            queue.AddItemIfNotExists(2);
+            Assert.True(queue.RemoveItem(out var first));
+            Assert.True(queue.RemoveItem(out var second));
+            Assert.False(queue.RemoveItem(out _));
+            Assert.Equal((1, 2), (first, second));
+            using var fired = new System.Threading.ManualResetEventSlim();
+            using var timer = BFTimerThreading.GetTimer(_ => fired.Set(), BFInterval.FromMS(20));
+            Assert.True(fired.Wait(5000));
+            var timed = new BFSafeTimer(false, "t");
+            Assert.False(timed.IsRunning);
+        }
+
+        [Fact]
+        public void ProductsHaveNamesListsAndRetirement()
+        {
+            Assert.Equal("CloudShow Manager", BFProducts.GetProductNameDisplay(BFPublicEnums.BFProductID.CloudShowManager));
+            Assert.Equal(131, (int)BFPublicEnums.BFProductID.CloudShowManager);
+            Assert.True(BFProducts.ProductIsRetired(BFPublicEnums.BFProductID.RETIRED_LockPic_RETIRED));
+            var retired = BFProducts.GetProducts(BFPublicEnums.BFProductListModeEnum.RetiredApps);
+            Assert.All(retired, p => Assert.StartsWith("RETIRED_", p.ToString()));
+            Assert.Contains(BFPublicEnums.BFProductID.NULL, BFProducts.GetProductsAllPublicWithBFS());
+            Assert.DoesNotContain(BFPublicEnums.BFProductID.NULL, BFProducts.GetProductsAllPublic());
+            Assert.True(BFPublicEnums.BFProductID.FileSeek.IsProductListedOnWinGet());
+            Assert.Throws<Exception>(() => BFProducts.GetProductNameDisplay(BFPublicEnums.BFProductID.Invalid));
+            Assert.Throws<Exception>(() => ((BFPublicEnums.BFAPIAppIDEnum)999).GetDisplayName());
+        }
+
+        [Fact]
+        public void InstagramGivesATokenForACodeAndMediaForAToken()
+        {
+            using var server = new Server();
+            var token = BFIntegrationInstagram.GetLongLivedAccessTokenFromAuthCode("1234567890", "instagram-app-secret", "AQDcode42", "https://signage.example/Instagram/Callback/");
+            Assert.True(token.HasValidExpiryDate);
+            Assert.Null(BFIntegrationInstagram.GetLongLivedAccessTokenFromAuthCode("1234567890", "instagram-app-secret", "AQDcode42", "https://signage.example/Instagram/Callback/"));
+
+            var media = BFIntegrationInstagram.GetMediaImages(ref token, 5, out var error);
+            Assert.Equal("", error);
+            Assert.Equal(new[] { "Fresh pastries", "Sunset view" }, media.Select(m => m.Caption));
+
+            var stale = new BFIntegrationInstagramAccessToken(token.AccessTokenEncoded, DateTime.MinValue);
+            Assert.Single(BFIntegrationInstagram.GetMediaImages(ref stale, 1, out _));
+            Assert.NotEqual(token.AccessTokenEncoded, stale.AccessTokenEncoded);
+            Assert.StartsWith("https://api.instagram.com/oauth/authorize/?", BFIntegrationInstagram.BuildInstagramAuthorizeURL("1234567890", "https://signage.example/Instagram/Callback/", "https://c.example"));
+        }
+
+        [Fact]
+        public void TheSmallerHelpers()
+        {
+            Assert.True(BFIPAddresses.IsPrivateLocalOrNullIpAddress("192.168.1.5"));
+            Assert.True(BFIPAddresses.IsPrivateLocalOrNullIpAddress("172.20.0.1"));
+            Assert.False(BFIPAddresses.IsPrivateLocalOrNullIpAddress("8.8.8.8"));
+            Assert.StartsWith("outer\ninner", BFExceptions.BuildMessages(new Exception("outer", new Exception("inner")), false));
+            Assert.Equal("Error", new BFEventLogItem("<x/>", 1, 2, 2, "src", "msg", "user", DateTime.UtcNow).LevelName);
+            Assert.True(BFVideoPlayer.IsSupportedFileType("clip.mp4") && !BFVideoPlayer.IsSupportedFileType("notes.txt"));
+            Assert.Equal(-1, new BFListReadOnly<int>(new List<int> { 5, 6 }, true).GetItemAt(9, -1));
+            var ordered = new BFDictionaryOrdered<string, int>();
+            ordered.Add("b", 2);
+            ordered["a"] = 1;
+            ordered["b"] = 3;
+            Assert.Equal(new[] { "b", "a" }, ordered.Keys);
+            Assert.Equal((2, 3, 1), (ordered.Count, ordered[0], ordered[1]));
+            Assert.Equal(5, BFEmptyInt.ReadEmptyInt(BFEmptyInt.MakeEmptyInt(5)));
+            int x = 1, y = 2;
+            BFSwap.Swap(ref x, ref y);
+            Assert.Equal((2, 1), (x, y));
+            Assert.Equal("1-2-3", BFArrays.Join(new[] { 1, 2, 3 }, "-"));
+            Assert.Equal(new[] { 3, 1 }, BFArrays.GetIntArray("3,1,3,9", ',', 0, 5, false));
+            Assert.True(new BFEventChannel("a", "p").CompareTo(new BFEventChannel("b", "p")) < 0);
         }
 
         [Fact]

@@ -19,10 +19,11 @@ namespace ElvoRio
 			{
 				return DictionaryPRIVATE[key];
 			}
-			// Setting by key updates the dictionary only, so assigning to a missing key adds a
-			// value that KeysPRIVATE and Count never include. Use Add or AddOrUpdate for new keys.
+			// Setting a missing key adds it at the end of the order; an existing key keeps its
+			// place.
 			set
 			{
+				if (!DictionaryPRIVATE.ContainsKey(key)) KeysPRIVATE.Add(key);
 				DictionaryPRIVATE[key] = value;
 			}
 		}
