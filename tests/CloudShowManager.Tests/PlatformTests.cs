@@ -99,7 +99,7 @@ namespace CloudShowManager.Tests
             Assert.Equal(new[] { "https://signage.example/" }, loaded);
             Assert.Equal(new[] { "JS LogLevel: Log -::- Line: 3 -::- hello" }, console);
             Assert.True(ssl.Proceeded);
-            Assert.Contains("EVVONEX-CloudShowManager_Xamarin_GoogleAndroid_AzureHub-", renderer.Control.Settings.UserAgentString + "EVVONEX-CloudShowManager_Xamarin_GoogleAndroid_AzureHub-");
+            Assert.Contains("; EVVONEX-CloudShowManager_Xamarin_GoogleAndroid_AzureHub-1.0.0)", renderer.Control.Settings.UserAgentString);
         }
 
         private sealed class NativeViews : IEffectControlProvider
