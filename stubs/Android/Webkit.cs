@@ -12,7 +12,6 @@ namespace Android.Webkit
     public class WebSettings : Java.Lang.Object
     {
         public string UserAgentString { get; set; } = "Mozilla/5.0 (Linux; Android 13; Headless Phone) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Mobile Safari/537.36";
-        public bool JavaScriptEnabled { get; set; }
     }
 
     public class WebView : Views.View

@@ -12,9 +12,7 @@ namespace Rg.Plugins.Popup
 {
     public static class Popup
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init(object context) => IsInitialized = true;
+        public static void Init(object context) { }
 
         /// <summary>True when a popup is open: the back press is then the popup's.</summary>
         [Obsolete("Use PopupNavigation to pop the popup.")]
