@@ -42,16 +42,9 @@ namespace AndroidHost
         /// <summary>Whether busy thread-pool threads count as unsettled work (not when the phone shares a process with others).</summary>
         public bool WatchThreadPool { get; set; } = true;
 
-        /// <summary>Everything printed, for a caller that reads it back.</summary>
-        public StringBuilder Transcript { get; } = new StringBuilder();
-
         public Host(Action<string> output)
         {
-            Output = line =>
-            {
-                lock (Transcript) Transcript.AppendLine(line);
-                output?.Invoke(line);
-            };
+            Output = output ?? (line => { });
         }
 
         // ----------------------------------------------------------------- start
@@ -76,19 +69,14 @@ namespace AndroidHost
             // While the app starts, each page it shows is printed before the next replaces it.
             var launching = true;
             Forms.MainPageReplacing += page => { if (launching) PrintScreen(); };
-            Looper.Post(() => Call(Activity, "OnCreate", (Bundle)null));
+            // OnCreate is protected, as on Android, where only the system calls it.
+            var onCreate = typeof(Activity).GetMethod("OnCreate", BindingFlags.Instance | BindingFlags.NonPublic);
+            Looper.Post(() => onCreate.Invoke(Activity, new object[] { null }));
             Looper.RunOnce(TimeSpan.Zero);
             PrintScreen();
             Settle();
             launching = false;
             if (Screen() != LastScreen) PrintScreen();
-        }
-
-        private static void Call(object target, string method, params object[] args)
-        {
-            var info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(a => a?.GetType() ?? typeof(Bundle)).ToArray(), null)
-                ?? throw new MissingMethodException(target.GetType().Name, method);
-            info.Invoke(target, args);
         }
 
         private object CreateService(Type type)

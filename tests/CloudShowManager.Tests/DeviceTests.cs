@@ -1,10 +1,11 @@
+using System.Linq;
 using Xunit;
 
 namespace CloudShowManager.Tests
 {
     public class DeviceTests
     {
-        private static string[] OnDevice(params string[] commands) => ShellTests.Concat(ShellTests.SignIn, ShellTests.Concat(new[] { "tap Counter Screen" }, commands));
+        private static string[] OnDevice(params string[] commands) => ShellTests.SignIn.Append("tap Counter Screen").Concat(commands).ToArray();
 
         [Fact]
         public void TappingADeviceOpensItsDetails()

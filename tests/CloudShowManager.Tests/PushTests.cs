@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -26,9 +27,9 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var screen = phone.Run(ShellTests.Concat(ShellTests.SignIn, new[] {
+            var screen = phone.Run(ShellTests.SignIn.Concat(new[] {
                 "push Title=Window_Display_offline Body=It_stopped " + Ids, "push Title=Second " + Ids, "tap Yes",
-                "push Title=Hello", "push Message=From_data " + Ids, "tap No" }));
+                "push Title=Hello", "push Message=From_data " + Ids, "tap No" }).ToArray());
 
             Assert.Contains("==== WelsaRoDialogPrompt ====\nWindow Display offline\nIt stopped\nWould you like to view this device?\n(Yes)\n(No)", Phone.After(screen, "push Title=Window_Display_offline Body=It_stopped " + Ids));
             Assert.Contains("\nIt stopped\n", Phone.After(screen, "push Title=Second " + Ids));
@@ -43,7 +44,7 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var screen = phone.Run(ShellTests.Concat(ShellTests.SignIn, new[] { "sleep", "push Title=Offline " + Ids, "open", "tap Yes" }));
+            var screen = phone.Run(ShellTests.SignIn.Concat(new[] { "sleep", "push Title=Offline " + Ids, "open", "tap Yes" }).ToArray());
 
             Assert.Contains("notification Offline: ", Phone.After(screen, "push Title=Offline " + Ids));
             Assert.DoesNotContain("WelsaRoDialogPrompt", Phone.After(screen, "push Title=Offline " + Ids));
@@ -56,7 +57,7 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var screen = phone.Run(ShellTests.Concat(ShellTests.SignIn, new[] { "push Title=Gone OrgID=a1000000-0000-4000-8000-000000000001 DeviceID=d1000000-0000-4000-8000-0000000000ff", "tap Yes" }));
+            var screen = phone.Run(ShellTests.SignIn.Concat(new[] { "push Title=Gone OrgID=a1000000-0000-4000-8000-000000000001 DeviceID=d1000000-0000-4000-8000-0000000000ff", "tap Yes" }).ToArray());
 
             Assert.Contains("==== Harbour Cafe ====\ntoolbar: Pair New Device\n## Front Counter", Phone.After(screen, "tap Yes"));
         }

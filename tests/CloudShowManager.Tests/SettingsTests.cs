@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace CloudShowManager.Tests
@@ -12,7 +13,7 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var screen = phone.Run(ShellTests.Concat(StaffSignIn, new[] { "flyout", "tap Settings", "toggle chkDisableStorePrompt", "back", "flyout", "tap Settings", "tap Support Request" }));
+            var screen = phone.Run(StaffSignIn.Concat(new[] { "flyout", "tap Settings", "toggle chkDisableStorePrompt", "back", "flyout", "tap Settings", "tap Support Request" }).ToArray());
 
             var settings = Phone.After(screen, "tap Settings", 2);
             Assert.Contains("[chkDisableStorePrompt] on\nAccount\nName: Jo Staff\nEmail: jo@company.example\n(Logout)\nSupport Info\nApp Version: 1.0.0\nDevice Manufacturer: StandIn\nDevice Model: Headless Phone\n", settings);
@@ -27,7 +28,7 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var screen = phone.Run(ShellTests.Concat(ShellTests.SignIn, new[] { "flyout", "tap Settings", "tap Logout" }));
+            var screen = phone.Run(ShellTests.SignIn.Concat(new[] { "flyout", "tap Settings", "tap Logout" }).ToArray());
 
             Assert.Contains("[txtEmail] = \n[txtPassword] = \n(Login) [disabled]", Phone.After(screen, "tap Logout"));
             Assert.Contains("==== GalriRixLoginPage ====", phone.Run());
@@ -38,7 +39,7 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var start = phone.Run(ShellTests.Concat(ShellTests.SignIn, new[] { "wait 16" }));
+            var start = phone.Run(ShellTests.SignIn.Concat(new[] { "wait 16" }).ToArray());
             Assert.DoesNotContain("Review CloudShow Manager", start);
 
             phone.SetSecureSetting("AppFirstRunDateTimeUTC", DateTime.UtcNow.AddDays(-2).Ticks.ToString());
@@ -54,7 +55,7 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            phone.Run(ShellTests.Concat(ShellTests.SignIn, new[] { "flyout", "tap Settings", "toggle chkDisableStorePrompt" }));
+            phone.Run(ShellTests.SignIn.Concat(new[] { "flyout", "tap Settings", "toggle chkDisableStorePrompt" }).ToArray());
 
             phone.SetSecureSetting("AppFirstRunDateTimeUTC", DateTime.UtcNow.AddDays(-2).Ticks.ToString());
             Assert.DoesNotContain("Review CloudShow Manager", phone.Run("wait 16"));

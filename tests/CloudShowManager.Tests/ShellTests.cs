@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ElvoRio;
 using Xunit;
 
@@ -8,15 +9,7 @@ namespace CloudShowManager.Tests
     {
         public static readonly string[] SignIn = { "type txtEmail alex@example.com", "type txtPassword signage1", "tap Login" };
 
-        private static string[] After(params string[] commands) => Concat(SignIn, commands);
-
-        public static string[] Concat(string[] first, string[] second)
-        {
-            var all = new string[first.Length + second.Length];
-            first.CopyTo(all, 0);
-            second.CopyTo(all, first.Length);
-            return all;
-        }
+        private static string[] After(params string[] commands) => SignIn.Concat(commands).ToArray();
 
         /// <summary>Changes a device's name on the server as another client would, with the project's own API client.</summary>
         private static BFAPIResponseV2 RenameOnServer(string deviceID, string name)
