@@ -29,6 +29,7 @@ namespace CloudShowManager.Tests
             Assert.Equal(BFPublicEnums.BFLogLevelEnum.L0_None, BFEnums<BFPublicEnums.BFLogLevelEnum>.GetValueByValueINT(99, BFPublicEnums.BFLogLevelEnum.L0_None));
             Assert.Equal(new[] { "a", "b" }, "a, b ,".SplitOrdinalIgnoreCase(",", true));
             Assert.Equal("xBx", "xax".ReplaceOrdinalIgnoreCase("A", "B"));
+            Assert.Equal("XX-X", new StringBuilder("abAB-ab").ReplaceOrdinalIgnoreCase("ab", "X").ToString());
             var main = "a";
             BFStrings.AppendWithSeparator(ref main, "_", "b");
             Assert.Equal("a_b", main);
@@ -62,6 +63,7 @@ namespace CloudShowManager.Tests
             Assert.Equal("hidden", node.ReadValueStringBase64("secret"));
             Assert.Equal(3, node.ReadValueInt("count"));
             Assert.Equal(new[] { 1, 2 }, node.GetChildNode("items").Children.Select(c => c.ValueAsInt));
+            Assert.Equal(30, BFJson.ParseTHROWS("{\"a\":{\"b\":[10,20,30]}}").ReadValueInt("a/b/2", -1));
             Assert.Null(BFJson.Parse("{ broken"));
 
             BFJSONWriterOut empty;
@@ -246,6 +248,7 @@ namespace CloudShowManager.Tests
             Assert.InRange(back.B, 59, 60);
             Assert.Equal("#1e90ff", BFColourHTML.FromHTML("1E90FF").AsHTML);
             Assert.Equal("#ffffff", BFColourHTML.FromHTML("not a colour", BFColourHTML.White).AsHTML);
+            Assert.Equal(new[] { "#ff0000", "#d3d3d3", "#ff8800" }, new[] { "red", "LightGrey", "f80" }.Select(v => BFColourHTML.FromHTML(v, BFColourHTML.White).AsHTML));
             var blend = BFColour.BlendColours(new[] { System.Drawing.Color.FromArgb(255, 255, 0, 0), System.Drawing.Color.FromArgb(128, 0, 0, 255) });
             Assert.InRange(blend.R, 120, 130);
             Assert.InRange(blend.B, 125, 130);
@@ -339,6 +342,7 @@ namespace CloudShowManager.Tests
             Assert.True(BFIPAddresses.IsPrivateLocalOrNullIpAddress("172.20.0.1"));
             Assert.False(BFIPAddresses.IsPrivateLocalOrNullIpAddress("8.8.8.8"));
             Assert.StartsWith("outer\ninner", BFExceptions.BuildMessages(new Exception("outer", new Exception("inner")), false));
+            Assert.Equal(string.Join(Environment.NewLine, "top", "middle", "root cause", "[System.Exception]", "[System.Exception]", "[System.Exception]"), BFExceptions.BuildMessages(new Exception("top", new Exception("middle", new Exception("root cause"))), false));
             Assert.Equal("Error", new BFEventLogItem("<x/>", 1, 2, 2, "src", "msg", "user", DateTime.UtcNow).LevelName);
             Assert.True(BFVideoPlayer.IsSupportedFileType("clip.mp4") && !BFVideoPlayer.IsSupportedFileType("notes.txt"));
             Assert.Equal(-1, new BFListReadOnly<int>(new List<int> { 5, 6 }, true).GetItemAt(9, -1));

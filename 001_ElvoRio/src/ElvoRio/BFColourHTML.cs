@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 
 
 namespace ElvoRio
@@ -74,7 +75,7 @@ namespace ElvoRio
 
             value = value.ToStringTrim();
 
-            if (!value.StartsWithOrdinalIgnoreCase("#"))
+            if (!value.StartsWithOrdinalIgnoreCase("#") && value.All(Uri.IsHexDigit))
             {
                 value = $"#{value}";
             }

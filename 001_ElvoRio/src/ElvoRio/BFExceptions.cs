@@ -114,19 +114,6 @@ namespace ElvoRio
 					{
 						buffer += Environment.NewLine + inner;
 					}
-
-					// Only two levels below the top are read directly, yet each nested call
-					// recurses too, so deeper chains can show the same inner exception more than
-					// once.
-					if (ex.InnerException.InnerException != null)
-					{
-						inner = BuildMessages(ex.InnerException.InnerException, readWebExceptionIfNeeded).Trim();
-
-						if (inner.Length > 0)
-						{
-							buffer += Environment.NewLine + inner;
-						}
-					}
 				}
 
 				string exType = ex.GetType().ToString();

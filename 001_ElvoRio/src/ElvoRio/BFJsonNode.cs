@@ -194,12 +194,11 @@ namespace ElvoRio
                 BFJsonNode node = this;
                 foreach (var part in parts)
                     {
-                    // Only "0" and "1" are read as indexes; "2" and higher are looked up as
-                    // property names, which fails on arrays and returns null.
-                    if (part.Trim().Length == 0 || part.Trim().EqualsOrdinalIgnoreCase("0"))
+                    // Whole numbers are read as indexes; anything else is a property name.
+                    if (part.Trim().Length == 0)
                         node = node?.GetChildNodeWorkerDONOTUSE(0);
-                    else if (part.Trim().EqualsOrdinalIgnoreCase("1"))
-                        node = node?.GetChildNodeWorkerDONOTUSE(1);
+                    else if (int.TryParse(part.Trim(), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out int index))
+                        node = node?.GetChildNodeWorkerDONOTUSE(index);
                     else
                         node = node?.GetChildNodeWorkerDONOTUSE(part.Trim());
 

@@ -456,9 +456,8 @@ namespace ElvoRio
                     i = i - search.Length + 1;
                     sb.Remove(i, search.Length);
                     sb.Insert(i, replace);
-                    // i now points just past the replacement. The loop's i++ then skips one more
-                    // character, so a match starting immediately after a replacement is missed.
-                    i = i + replace.Length;
+                    // The loop's i++ moves i just past the replacement.
+                    i = i + replace.Length - 1;
                     if (i >= sb.Length)
                     {
                         break;
