@@ -41,6 +41,18 @@ namespace CloudShowManager.Tests
             Assert.Equal("a b&c", new Uri("https://x.example/p" + query.QueryStringifyUrlEncodeValues()).QueryParsed()["q"]);
             Assert.Equal(5, new System.Drawing.Rectangle(0, 0, 10, 4).WidthHalf());
             Assert.Equal("a|b", new[] { "a", "b" }.Join("|"));
+            Assert.Equal("one\vtwo", new StringBuilder("one  \vtwo").ScrubWhitespaceWithinAfter().ToString());
+            Assert.Equal(("1.2", "1.2"), (BFFormat.FormatVersionBF(new Version(1, 2), BFPublicEnums.BFVersionFormatEnum.DownloadPage), BFFormat.FormatVersionNotBF(new Version(1, 2))));
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(("1,234.5", "1,234.57"), (1234.5m.ToStringInvariantWithCommas(), 1234.567m.ToStringInvariantWithCommas(2)));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -96,6 +108,9 @@ namespace CloudShowManager.Tests
             Assert.Equal("y", BFJsonOLD.ParseTHROWS(v1.ToString()).ReadValueString("x"));
             Assert.False(BFJsonOLD.IsValid("{\"a\":\"b}"));
             Assert.False(BFJsonOLD.IsValid("{}}"));
+            var empties = BFJsonOLD.ParseTHROWS("{\"a\":\"\",\"b\":\"x\",\"c\":\"\"}");
+            Assert.True(empties.HasChildNode("a") && empties.HasChildNode("c"));
+            Assert.Equal(2, BFJsonOLD.ParseTHROWS("[{\"a\":1},{\"a\":2}]", true).Children.Count());
         }
 
         [Fact]
@@ -143,6 +158,8 @@ namespace CloudShowManager.Tests
             Assert.Equal(whole, part);
             Assert.True(BFHash.IsValidHashMD5("900150983cd24fb0d6963f7d28e17f72"));
             Assert.False(BFHash.IsValidHashMD5("xyz"));
+            var stream = new System.IO.MemoryStream(Encoding.ASCII.GetBytes("xxabc")) { Position = 2 };
+            Assert.Equal(BFHash.GetHashSHA256("abc", Encoding.ASCII), BFHash.GetHashSHA256(stream, false));
         }
 
         [Fact]
@@ -165,6 +182,9 @@ namespace CloudShowManager.Tests
             Assert.Equal(new[] { "x", "y" }, spaced.GetValueStrings("/r/s:i"));
             Assert.Equal("7", spaced.GetAttributeString("/r/s:i", "id"));
             Assert.Throws<Exception>(() => new BFXMLSimple("<r><unclosed></r>"));
+            var nav = new System.Xml.XPath.XPathDocument(new System.IO.StringReader("<r/>")).CreateNavigator();
+            Assert.Equal("abcd", BFXML.GetXPathStringFromBase64Unicode(nav, "/r/missing", "abcd"));
+            Assert.Equal(new DateTime(2020, 1, 1), BFXML.GetXPathDateTimeFromLong(nav, "/r/missing", new DateTime(2020, 1, 1)));
         }
 
         [Fact]
@@ -212,6 +232,9 @@ namespace CloudShowManager.Tests
             Assert.Equal("say \"hi\"", parse.GetCommandValueSimpleString("name", true));
             Assert.Equal(5, parse.GetCommandValueSimpleInt("n", true));
             Assert.True(parse.GetCommandValueSimpleBool("flag", true));
+            var repeated = new BFCommandLineParse("", "app.exe -a 1 -a 2 -b 3");
+            Assert.Equal(new[] { "a", "b" }, repeated.CommandNames);
+            Assert.Equal(3, repeated.GetCommandValueSimpleInt("b", true));
             Assert.Equal(@"C:\dir\", parse.GetCommandValueSimpleString("path", true));
             Assert.Throws<Exception>(() => parse.GetCommandValueSimpleString("missing", true));
             Assert.Throws<Exception>(() => new BFCommandLineBuild().AddEmpty(" "));
@@ -252,6 +275,7 @@ namespace CloudShowManager.Tests
             var blend = BFColour.BlendColours(new[] { System.Drawing.Color.FromArgb(255, 255, 0, 0), System.Drawing.Color.FromArgb(128, 0, 0, 255) });
             Assert.InRange(blend.R, 120, 130);
             Assert.InRange(blend.B, 125, 130);
+            Assert.Equal(0, BFColour.BlendColours(new[] { System.Drawing.Color.Transparent, System.Drawing.Color.FromArgb(0, 10, 20, 30) }).A);
         }
 
         [Fact]
@@ -268,6 +292,7 @@ namespace CloudShowManager.Tests
             Assert.Equal(new System.Drawing.Rectangle(0, 0, 15, 25), bounds.Bounds);
             Assert.True(new BFCircle(0, 0, 2).Intersects(new BFCircle(3, 0, 1)));
             Assert.False(new BFCircle(0, 0, 1).Intersects(new BFCircle(5, 0, 1)));
+            Assert.NotEqual(new System.Drawing.Rectangle(1, 23, 4, 5).GetHashSHA1(), new System.Drawing.Rectangle(12, 3, 4, 5).GetHashSHA1());
         }
 
         [Fact]
@@ -275,6 +300,8 @@ namespace CloudShowManager.Tests
         {
             Assert.Equal(90000u, BFInterval.FromSeconds(90).ValueAsMS);
             Assert.True(BFInterval.FromMS(1000) == BFInterval.FromSeconds(1));
+            Assert.Equal(TimeSpan.FromDays(30), BFInterval.FromDays(30).ValueAsTimeSpan);
+            Assert.Equal(("5,184,000,000 ms", uint.MaxValue), (BFInterval.FromDays(60).ValueDisplayAsMS, BFInterval.MaxValue.ValueAsMS));
             Assert.Equal(25m, BFTween.GetTweenValueDecimal(0, 100, 250, 1000));
             Assert.Equal(20, BFTween.GetTweenValueInt(10, 20, 2000, 1000));
             var throttle = new BFThrottle("t", 3, false);
@@ -359,6 +386,8 @@ namespace CloudShowManager.Tests
             Assert.Equal("1-2-3", BFArrays.Join(new[] { 1, 2, 3 }, "-"));
             Assert.Equal(new[] { 3, 1 }, BFArrays.GetIntArray("3,1,3,9", ',', 0, 5, false));
             Assert.True(new BFEventChannel("a", "p").CompareTo(new BFEventChannel("b", "p")) < 0);
+            Assert.InRange(BFNativeConsts.HDN_ITEMCHANGEDW, BFNativeConsts.HDN_LAST, BFNativeConsts.HDN_FIRST);
+            Assert.Equal(false, new XamarinShell.Converters.InverseBoolConverter().ConvertBack(true, typeof(bool), null, null));
         }
 
         [Fact]

@@ -249,7 +249,7 @@ namespace ElvoRio
 				return IsOpeningLinkInDefaultBrowser.CompareTo(other.IsOpeningLinkInDefaultBrowser);
 			}
 
-			if (UserAgentOverride != other.UserAgentOverride)
+			if (!string.Equals(UserAgentOverride, other.UserAgentOverride, StringComparison.OrdinalIgnoreCase))
 			{
 				return UserAgentOverride.CompareToOrdinalIgnoreCase(other.UserAgentOverride);
 			}

@@ -61,8 +61,9 @@ namespace ElvoRio
 				// Combined alpha. For example, 0.5 over 0.5 gives 1 - 0.5*0.5 = 0.75.
 				decimal alpha2 = 1 - (1 - alpha1) * (1 - alpha);
 
-				// This divides by alpha2, so if every colour so far is fully transparent the
-				// division by zero throws.
+				// This divides by alpha2, so while every colour so far is fully transparent the
+				// result stays transparent and the division is skipped.
+				if (alpha2 == 0) continue;
 				red = ((colors[i].R / 255.0m) * alpha1 / alpha2) + (red * alpha * (1 - alpha1) / alpha2);
 				green = ((colors[i].G / 255.0m) * alpha1 / alpha2) + (green * alpha * (1 - alpha1) / alpha2);
 				blue = ((colors[i].B / 255.0m) * alpha1 / alpha2) + (blue * alpha * (1 - alpha1) / alpha2);

@@ -185,12 +185,13 @@ namespace ElvoRio
                         if (commandName.Length > 0)
                         {
                             // When a command name repeats, its pending values are discarded and
-                            // the first occurrence wins.
+                            // the first occurrence wins; the switch just read starts the next
+                            // command.
                             if (Commands.ContainsKey(commandName.Trim().ToLowerInvariant()))
                             {
                                 //NOTE: Found a duplicated command...
                                 commandValues = new List<string>();
-                                commandName = "";
+                                commandName = arg.Remove(0, 1).Trim();
                             }
                             else if (commandValues.Count == 0)
                             {

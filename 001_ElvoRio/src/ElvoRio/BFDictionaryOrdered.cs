@@ -92,13 +92,13 @@ namespace ElvoRio
 			return DictionaryPRIVATE.TryGetValue(key, out value);
 		}
 		/// <summary>
-		/// A duplicate key is added to the list before the dictionary throws, which leaves the two
-		/// collections out of step.
+		/// A duplicate key throws from the dictionary before the list changes, which keeps the two
+		/// collections in step.
 		/// </summary>
 		public void Add(K key, V value)
 		{
-			KeysPRIVATE.Add(key);
 			DictionaryPRIVATE.Add(key, value);
+			KeysPRIVATE.Add(key);
 		}
 		public void AddOrUpdate(K key, V value)
 		{

@@ -348,8 +348,8 @@ namespace ElvoRio
 
 			if (errMsg.Length == 0)
 			{
-				// Rethrowing with "throw ex" resets the stack trace to this method.
-				throw ex;
+				// Rethrown through ExceptionDispatchInfo, which keeps the original stack trace.
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw();
 			}
 
 			throw new WebException(errMsg, exRaw, ex.Status, ex.Response);

@@ -599,7 +599,7 @@ namespace ElvoRio
 			else if (size >= multiply)
 				return (Math.Round(multiple * size / multiply)).ToString("###" + "," + "###" + "," + "###" + "," + "###" + "," + "##0") + " K" + suffix;
 			else
-				return (Math.Round(multiple * size)).ToString("###" + "," + "###" + "," + "###" + "," + "###" + "," + "##0") + " B";
+				return (Math.Round(multiple * size)).ToString("###" + "," + "###" + "," + "###" + "," + "###" + "," + "##0") + " " + suffix;
 		}
 
 		/// <summary>
@@ -668,8 +668,9 @@ namespace ElvoRio
 			{
 				int ver1 = version.Major;
 				int ver2 = version.Minor;
-				int ver3 = version.Build;
-				int ver4 = version.Revision;
+				// An undefined part (-1) counts as 0.
+				int ver3 = Math.Max(0, version.Build);
+				int ver4 = Math.Max(0, version.Revision);
 
 				if (format == BFPublicEnums.BFVersionFormatEnum.CurrentVersion)
 					return ver1.ToStringInvariant()
@@ -733,9 +734,8 @@ namespace ElvoRio
 		{
 			if (version == null)
 				return "";
-			// ToString(4) throws when Build or Revision is undefined (-1); this overload has no
-			// catch.
-			return FormatVersionNotBF(version.ToString(4));
+			// ToString() gives only the defined parts, so "1.2" stays "1.2".
+			return FormatVersionNotBF(version.ToString());
 		}
 
 		public static string FormatVersionNotBF(string version)

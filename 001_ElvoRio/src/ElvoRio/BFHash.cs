@@ -90,9 +90,7 @@ namespace ElvoRio
 		}
 
 		/// <summary>
-		/// With seek0 false, the hash covers only the rest from the current position, yet the
-		/// buffer is sized by the full Length, so the length check fails unless the position is at
-		/// the start.
+		/// With seek0 false, the hash covers only the rest from the current position.
 		/// </summary>
 		public static string GetHashSHA1(SysIo.Stream stream, bool seek0)
 		{
@@ -100,7 +98,7 @@ namespace ElvoRio
 			{
 				if (seek0)
 					stream.Seek(0, SysIo.SeekOrigin.Begin);
-				byte[] data = new byte[stream.Length];
+				byte[] data = new byte[stream.Length - stream.Position];
 				// A single Read call must return every byte, or the method logs and returns "".
 				if (stream.Read(data, 0, data.Length) != data.Length)
 					throw new Sys.Exception("Read length is invalid.");
@@ -149,7 +147,7 @@ namespace ElvoRio
 			{
 				if (seek0)
 					stream.Seek(0, SysIo.SeekOrigin.Begin);
-				byte[] data = new byte[stream.Length];
+				byte[] data = new byte[stream.Length - stream.Position];
 				if (stream.Read(data, 0, data.Length) != data.Length)
 					throw new Sys.Exception("Read length is invalid.");
 				return GetHashAsString(new SysSec.SHA256CryptoServiceProvider(), data);
@@ -175,7 +173,8 @@ namespace ElvoRio
 			if (data == null)
 				data = new byte[0];
 
-			return hashAlgorithm.ComputeHash(data);
+			using (hashAlgorithm)
+				return hashAlgorithm.ComputeHash(data);
 		}
 
 		// -------------------------------------------------------------------------

@@ -80,9 +80,8 @@ namespace ElvoRio
         public uint ValueAsMS {
             get
             {
-                // Casting to uint assumes the value fits; decimal.MaxValue, used by MaxValue, does
-                // not.
-                return ((uint)Math.Round(ValueMS, 0));                
+                // Values beyond uint, such as MaxValue, give uint.MaxValue.
+                return ((uint)Math.Min(Math.Round(ValueMS, 0), uint.MaxValue));
             }
         }
 
@@ -100,7 +99,7 @@ namespace ElvoRio
         {
             get
             {
-                return (ValueAsMS.BuildPluralWithNumberAlways("ms", "ms", "ms"));
+                return (BFFormat.BuildPluralWithNumberAlways(Math.Round(ValueMS, 0), 0, false, "ms", "ms", "ms"));
             }
         }
 
@@ -214,8 +213,7 @@ namespace ElvoRio
         {
             get
             {
-                // The cast to int limits this to about 24.8 days of milliseconds.
-                return (new TimeSpan(0, 0, 0, 0, (int)this.ValueAsMS));
+                return (TimeSpan.FromMilliseconds((double)Math.Round(this.ValueMS, 0)));
             }
         }
 
@@ -232,7 +230,7 @@ namespace ElvoRio
 
         public override string ToString()
         {
-            return (this.ValueAsMS.ToStringInvariantWithCommas() + "ms");
+            return (Math.Round(this.ValueMS, 0).ToStringInvariantWithCommas() + "ms");
         }
 
 

@@ -24,10 +24,9 @@ namespace ElvoRio
 
         public bool StripWrappingAngleBrackets { get; set; }
         /// <summary>
-        /// Never assigned from the constructor's format argument, so AddNewLine always behaves as
-        /// if indenting were on, whatever format was passed in.
+        /// The constructor's format argument; AddNewLine writes a line break only when indenting.
         /// </summary>
-        private readonly BFPublicEnums.BFJSONWriterFormattingEnum Formatting = BFPublicEnums.BFJSONWriterFormattingEnum.UseIndentingAndNewLines;
+        private readonly BFPublicEnums.BFJSONWriterFormattingEnum Formatting;
         private readonly StringBuilder sb = new StringBuilder();
         private TextWriter TextWriter;
         protected JsonWriter JsonWriter;
@@ -42,6 +41,7 @@ namespace ElvoRio
             {
             TextWriter = new StringWriter(sb);
             JsonWriter = new JsonTextWriter(TextWriter);
+            Formatting = format;
 
             if (format == BFPublicEnums.BFJSONWriterFormattingEnum.UseIndentingAndNewLines)
                 JsonWriter.Formatting = Newtonsoft.Json.Formatting.Indented;

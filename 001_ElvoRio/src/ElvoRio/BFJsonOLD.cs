@@ -112,14 +112,18 @@ namespace ElvoRio
                 var sbTokenName = new StringBuilder();
 
                 // Records whether the current token came from a quoted string. This separates the
-                // text "null" from a bare null literal.
+                // text "null" from a bare null literal, and an empty "" from no value at all.
                 var wasInQuotes = false;
+                // Set when a bracket has just closed, so the comma after a nested container adds
+                // no empty element.
+                var wasContainerClosed = false;
 
                 Action ResetTokens = () =>
                 {
                     sbTokenName.Length = 0;
                     sbToken.Length = 0;
                     wasInQuotes = false;
+                    wasContainerClosed = false;
                 };
 
                 for (; i < json.Length; i++)
@@ -201,7 +205,7 @@ namespace ElvoRio
 
                             // A value not yet followed by a comma is still in the token and has to
                             // be flushed into the closing container before leaving it.
-                            if (sbToken.Length > 0)
+                            if (sbToken.Length > 0 || wasInQuotes)
                             {
                                 if (ctx is BFJsonNodeArrayOLD)
                                 {
@@ -228,6 +232,7 @@ namespace ElvoRio
                             }
 
                             ResetTokens();
+                            wasContainerClosed = true;
                             // After the outermost bracket closes the stack is empty. ctx keeps
                             // pointing at the root, and that root is what the method returns.
                             if (ctxStack.Count > 0) { ctx = ctxStack.Peek(); }
@@ -261,10 +266,10 @@ namespace ElvoRio
                                 break;
                             }
 
-                            // Empty values are skipped unless includeEmptyArrayValues is set. For
-                            // example, "[1,,2]" gives two elements by default and, with the flag,
-                            // an extra empty one.
-                            if ((sbToken.Length > 0) || includeEmptyArrayValues)
+                            // Empty values are skipped unless quoted or includeEmptyArrayValues is
+                            // set. For example, "[1,,2]" gives two elements by default and, with
+                            // the flag, an extra empty one.
+                            if ((sbToken.Length > 0) || wasInQuotes || (includeEmptyArrayValues && !wasContainerClosed))
                             {
                                 if (ctx is BFJsonNodeArrayOLD)
                                 {

@@ -247,7 +247,7 @@ namespace ElvoRio
 		/// </summary>
 		public const int MAX_MODULE_NAME32 = 255;
 		public const int HDN_FIRST = (0 - 300);
-		public const int HDN_LAST = (0 - 299);
+		public const int HDN_LAST = (0 - 399);
 		/// <summary>
 		/// -300 - 21 = -321. Header notification codes are negative as signed ints.
 		/// </summary>

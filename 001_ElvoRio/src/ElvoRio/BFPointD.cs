@@ -69,7 +69,7 @@ namespace ElvoRio
 			return new System.Drawing.PointF((float)X, (float)Y);
 		}
 
-		public override int GetHashCode() { return base.GetHashCode(); }
+		public override int GetHashCode() { unchecked { return (X.GetHashCode() * 397) ^ Y.GetHashCode(); } }
 
 		public override string ToString()
 		{

@@ -862,7 +862,7 @@ namespace ElvoRio
 		/// Counts non-overlapping occurrences, stopping one past the wanted count, and succeeds
 		/// only on an exact count. For "ab{2}", "abab" scans 2 hits and then a miss, so it returns
 		/// true. "ababab" reaches 3, so it returns false. {0} is true only when the term is absent.
-		/// The comparison is always case-insensitive.
+		/// The comparison follows the query's case setting.
 		/// </summary>
 		private QueryToken ProcessStringMatch(QueryToken a, string text)
 		{
@@ -870,7 +870,7 @@ namespace ElvoRio
 			int num2;
 			for (num2 = 0; num2 < a.MatchCount + 1; num2++)
 			{
-				int num3 = text.IndexOfOrdinalIgnoreCase(a.Contents, num);
+				int num3 = text.IndexOf(a.Contents, num, SettingsCompareString);
 				if (num3 == -1)
 				{
 					break;
@@ -1404,14 +1404,15 @@ namespace ElvoRio
 				{
 				case '+':
 					NextChar();
+					OptSpaces();
 					if (Tokens.Count != 0 && HasNext())
 					{
 						Tokens.Add(new QueryToken("and", BFTextQueryOwner.Operators["and"]));
 					}
-					OptSpaces();
 					break;
 				case '-':
 					NextChar();
+					OptSpaces();
 					if (HasNext())
 					{
 						if (Tokens.Count != 0)
@@ -1420,7 +1421,6 @@ namespace ElvoRio
 						}
 						Tokens.Add(new QueryToken("not", BFTextQueryOwner.Operators["not"]));
 					}
-					OptSpaces();
 					break;
 				default:
 					if (Tokens.Count != 0 && HasNext())

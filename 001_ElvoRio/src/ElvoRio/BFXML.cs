@@ -32,9 +32,8 @@ namespace ElvoRio
         {
             try
             {
-                var navValue = GetXPathString(nav, path, valueIfNotExists);
-                // An empty node counts as missing. This also covers an empty fallback, which could
-                // never be decoded.
+                var navValue = GetXPathString(nav, path, "");
+                // A missing or empty node gives the fallback as it is; only node text is decoded.
                 if (navValue.Length == 0)
                     return valueIfNotExists;
                 // The node must hold Base64 of UTF-16 little-endian bytes, which matches the
@@ -52,10 +51,9 @@ namespace ElvoRio
         {
             try
             {
-                // The node holds DateTime ticks. A missing node becomes 0 ticks, which is
-                // DateTime.MinValue, and not valueIfNotExists. Only out-of-range ticks reach the
-                // fallback.
-                return new DateTime(GetXPathLong(nav, path, 0L));
+                // The node holds DateTime ticks. A missing node reads as the fallback's ticks, and
+                // out-of-range ticks reach the fallback through the catch.
+                return new DateTime(GetXPathLong(nav, path, valueIfNotExists.Ticks));
             }
             catch (Exception ex)
             {

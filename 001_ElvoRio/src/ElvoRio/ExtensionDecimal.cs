@@ -15,9 +15,8 @@ namespace ElvoRio
         /// </summary>
         public static string ToStringInvariantWithCommas(this decimal value)
         {
-            // This format has no culture argument, so the group and decimal separators follow the
-            // current culture. Trailing fraction zeros are dropped: 1234.50 becomes 1,234.5.
-            return value.ToString("###,###,###,###,###,##0.##################");
+            // Trailing fraction zeros are dropped: 1234.50 becomes 1,234.5.
+            return value.ToString("###,###,###,###,###,##0.##################", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -53,7 +52,7 @@ namespace ElvoRio
 
             // Round first, then the # placeholders drop trailing zeros: 1234.5 with 2 places
             // becomes 1,234.5. Math.Round uses banker's rounding, so 2.5 with 0 places becomes 2.
-            return Math.Round(value, decimalPlaces).ToString("###,###,###,##0" + places) + suffix;
+            return Math.Round(value, decimalPlaces).ToString("###,###,###,##0" + places, CultureInfo.InvariantCulture) + suffix;
         }
     }
 }

@@ -15,8 +15,8 @@ namespace ElvoRio
         /// </summary>
         public static string ToStringInvariantWithCommas(this double value)
         {
-            // The current culture decides the separators, and trailing fraction zeros are dropped.
-            return value.ToString("###,###,###,###,###,##0.##################");
+            // Trailing fraction zeros are dropped.
+            return value.ToString("###,###,###,###,###,##0.##################", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace ElvoRio
 
             // Math.Round on a double can be off by binary representation: 2.675 with 2 places can
             // give 2.67.
-            return Math.Round(value, decimalPlaces).ToString("###,###,###,##0" + places) + suffix;
+            return Math.Round(value, decimalPlaces).ToString("###,###,###,##0" + places, CultureInfo.InvariantCulture) + suffix;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace ElvoRio
         {
             // Float precision limits the digits that are meaningful, whatever fraction
             // placeholders the format has.
-            return value.ToString("###,###,###,###,###,##0.##################");
+            return value.ToString("###,###,###,###,###,##0.##################", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace ElvoRio
 
             // The float widens to double for Math.Round, so a value like 0.1f may round
             // differently than it reads.
-            return Math.Round(value, decimalPlaces).ToString("###,###,###,##0" + places) + suffix;
+            return Math.Round(value, decimalPlaces).ToString("###,###,###,##0" + places, CultureInfo.InvariantCulture) + suffix;
         }
     }
 }

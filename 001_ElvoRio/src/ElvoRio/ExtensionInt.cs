@@ -14,9 +14,8 @@ namespace ElvoRio
 
         public static string ToStringInvariant(this int? value)
         {
-            // Unlike the non-nullable overload, no culture is passed; null becomes an empty
-            // string.
-            return value?.ToString() ?? "";
+            // Null becomes an empty string.
+            return value?.ToString(CultureInfo.InvariantCulture) ?? "";
         }
 
         /// <summary>
@@ -39,7 +38,7 @@ namespace ElvoRio
             }
             else
             {
-                return value.ToString("###,###,###,###,###,##0") + suffix;
+                return value.ToString("###,###,###,###,###,##0", CultureInfo.InvariantCulture) + suffix;
             }
         }
 

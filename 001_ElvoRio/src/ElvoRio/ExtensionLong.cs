@@ -22,15 +22,14 @@ namespace ElvoRio
         /// </summary>
         public static string ToStringInvariantWithCommas(this long value, string suffix)
         {
-            // Zero is shown as a dash with no suffix; the format has no culture argument, so the
-            // separators follow the current culture.
+            // Zero is shown as a dash with no suffix.
             if (value == 0)
             {
                 return "-";
             }
             else
             {
-                return value.ToString("###,###,###,###,###,##0") + suffix;
+                return value.ToString("###,###,###,###,###,##0", CultureInfo.InvariantCulture) + suffix;
             }
         }
     }

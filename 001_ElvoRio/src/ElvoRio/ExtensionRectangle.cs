@@ -228,9 +228,9 @@ namespace ElvoRio
 		/// <param name="rect">The <see cref="Rectangle"/> to get hash of.</param>
 		public static string GetHashSHA1( this Rectangle rect )
 		{
-			// The four values are joined with no separator, so X=1 and Y=23 hash the same as X=12
-			// and Y=3 when Width and Height match.
-			return BFHash.GetHashSHA1( rect.X.ToStringInvariant() + rect.Y.ToStringInvariant() + rect.Width.ToStringInvariant() + rect.Height.ToStringInvariant(), Encoding.UTF8 );
+			// The four values are joined with commas, so X=1 and Y=23 do not hash the same as X=12
+			// and Y=3.
+			return BFHash.GetHashSHA1( rect.X.ToStringInvariant() + "," + rect.Y.ToStringInvariant() + "," + rect.Width.ToStringInvariant() + "," + rect.Height.ToStringInvariant(), Encoding.UTF8 );
 		}
 
 		/// <param name="rect">The <see cref="Rectangle"/>.</param>

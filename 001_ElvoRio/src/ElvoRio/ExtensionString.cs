@@ -588,7 +588,7 @@ namespace ElvoRio
 				if (index == -1)
 					return 0;
 				count++;
-				while (index != -1)
+				while (index != -1 && index < s.Length)
 				{
 					index = s.IndexOf(search, index + 1, comparison);
 					if (index == -1)
@@ -917,9 +917,8 @@ namespace ElvoRio
 		public static string RemoveQuotes(this string s)
 		{
 			s = s.Trim();
-			// A lone quote passes both tests; a one-character string would then reach Substring
-			// with length -1, which throws.
-			if (!s.StartsWithOrdinalIgnoreCase("\"") || !s.EndsWithOrdinalIgnoreCase("\""))
+			// A lone quote passes both tests, so it is returned as it is.
+			if (s.Length < 2 || !s.StartsWithOrdinalIgnoreCase("\"") || !s.EndsWithOrdinalIgnoreCase("\""))
 				return s;
 			return s.Substring(1, s.Length - 2);
 		}

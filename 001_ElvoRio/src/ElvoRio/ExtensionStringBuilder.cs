@@ -151,10 +151,12 @@ namespace ElvoRio
                     break;
                 }
                 // The i > 0 guard means whitespace at index 0 is never removed here. The earlier
-                // trim has usually cleared it already.
+                // trim has usually cleared it already. Each removal shifts the line break into i,
+                // so i steps back to the character before it.
                 while ((sb.Length > 0) && (i > 0) && (BFStrings.WhitespaceCharsSet.Contains(sb[i])))
                 {
                     sb.Remove(i, 1);
+                    i--;
                 }
             }
             return sb;

@@ -10,12 +10,11 @@ namespace ElvoRio
             return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
-        /// Uses the current culture's group separator, not the invariant one. For example, 1234567
-        /// becomes "1,234,567" under en-US.
+        /// For example, 1234567 becomes "1,234,567".
         /// </summary>
         public static string ToStringInvariantWithCommas(this uint value)
         {
-            return value.ToString("###,###,###,###,###,##0");
+            return value.ToString("###,###,###,###,###,##0", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static bool IsIndexValidForArray(this uint index, Array array)

@@ -7,11 +7,11 @@ namespace ElvoRio
             return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
-        /// The ushort maximum of 65535 gives "65,535" under a comma-grouping culture.
+        /// The ushort maximum of 65535 gives "65,535".
         /// </summary>
         public static string ToStringInvariantWithCommas(this ushort value)
         {
-            return value.ToString("###,###,###,###,###,##0");
+            return value.ToString("###,###,###,###,###,##0", System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

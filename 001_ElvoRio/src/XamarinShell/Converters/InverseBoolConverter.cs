@@ -17,7 +17,7 @@ namespace XamarinShell.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value;
+            return !(bool)value;
         }
     }
 }
