@@ -231,7 +231,7 @@ namespace CloudShowServer
 
         private void SetTemplate(JObject device, string templateName)
         {
-            if (templateName == "-- No Template --" || templateName.Length == 0)
+            if (templateName.Length == 0)
             {
                 device.Remove("templateName");
                 return;

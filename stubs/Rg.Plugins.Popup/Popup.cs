@@ -97,6 +97,7 @@ namespace Rg.Plugins.Popup.Services
         IReadOnlyList<PopupPage> PopupStack { get; }
         Task PushAsync(PopupPage page, bool animate = true);
         Task PopAsync(bool animate = true);
+        Task RemovePageAsync(PopupPage page, bool animate = true);
     }
 
     public class PopupNavigation : IPopupNavigation
@@ -119,8 +120,12 @@ namespace Rg.Plugins.Popup.Services
         public Task PopAsync(bool animate = true)
         {
             if (stack.Count == 0) throw new IndexOutOfRangeException("No Page in PopupStack");
-            var page = stack[stack.Count - 1];
-            stack.RemoveAt(stack.Count - 1);
+            return RemovePageAsync(stack[stack.Count - 1], animate);
+        }
+
+        public Task RemovePageAsync(PopupPage page, bool animate = true)
+        {
+            if (!stack.Remove(page)) throw new InvalidOperationException("The page has not been pushed yet or has been removed already.");
             page.SendDisappearingAnimation();
             page.Parent = null;
             return Task.CompletedTask;

@@ -13,12 +13,14 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var screen = phone.Run(StaffSignIn.Concat(new[] { "flyout", "tap Settings", "toggle chkDisableStorePrompt", "back", "flyout", "tap Settings", "tap Support Request" }).ToArray());
+            var screen = phone.Run(StaffSignIn.Concat(new[] { "flyout", "tap Settings", "toggle chkDisableStorePrompt", "back", "flyout", "tap Settings",
+                "push Title=Offline OrgID=a1000000-0000-4000-8000-000000000001 DeviceID=d1000000-0000-4000-8000-000000000002", "tap Yes", "back", "tap Support Request" }).ToArray());
 
             var settings = Phone.After(screen, "tap Settings", 2);
             Assert.Contains("[chkDisableStorePrompt] on\nAccount\nName: Jo Staff\nEmail: jo@company.example\n(Logout)\nSupport Info\nApp Version: 1.0.0\nDevice Manufacturer: StandIn\nDevice Model: Headless Phone\n", settings);
             Assert.Contains("Device Platform: Android\nDevice OS Version: 13.0\n[ADMIN] AppFirstRunDateTimeUTC: ", settings);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(settings, "App Version"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(Phone.After(screen, "back", 2), "App Version"));
             Assert.Contains("[txtName] = Jo Staff\n[txtEmailAddress] = jo@company.example", Phone.After(screen, "tap Support Request"));
             Assert.Contains("[chkDisableStorePrompt] on", Phone.After(phone.Run("flyout", "tap Settings"), "tap Settings"));
         }

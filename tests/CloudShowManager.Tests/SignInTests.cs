@@ -67,14 +67,15 @@ namespace CloudShowManager.Tests
         {
             using var server = new Server();
             using var phone = new Phone();
-            var screen = phone.Run("tap Support Request", "type txtEmailAddress pat@", "tap Submit", "tap OK",
+            var screen = phone.Run("tap Support Request", "type txtEmailAddress pat@", "tap Submit", "back",
                 "type txtName Pat Doe", "tap Submit", "tap OK", "type txtEmailAddress pat@example.com", "tap Submit", "tap OK",
                 "type txtMessage Screens are blank", "tap Submit", "tap OK");
 
             var errors = Regex.Matches(screen, "Please enter a (\\w+)").Select(m => m.Groups[1].Value);
             Assert.Equal(new[] { "name", "valid", "message" }, errors);
+            Assert.Contains("[txtEmailAddress] = pat@", Phone.After(screen, "back"));
             Assert.Contains("Support request sent successfully.", screen);
-            Assert.Contains("==== GalriRixLoginPage ====", Phone.After(screen, "tap OK", 4));
+            Assert.Contains("==== GalriRixLoginPage ====", Phone.After(screen, "tap OK", 3));
             var received = File.ReadAllText(server.SupportLog);
             Assert.Contains("ProductID: 131\nName: Pat Doe\nEmailAddress: pat@example.com\nSubject: CloudShow Manager Support\nMessage: Screens are blank", received);
             Assert.Contains("Device Model: Headless Phone", received);

@@ -78,7 +78,7 @@ namespace ElvoRio
         }
 
         /// <summary>
-        /// async void so it can await inside the platform callback. Any exception is swallowed by
+        /// async void so it can await inside the platform callback. Any exception is logged by
         /// the catch below, which skips every later step, including the navigation bar colour.
         /// </summary>
         protected override async void OnStart()
@@ -129,7 +129,7 @@ namespace ElvoRio
                 // Navigation bar colour
                 Current.MainPage.SetValue(NavigationPage.BarBackgroundColorProperty, Color.Black);
             }
-            catch (Exception) { }
+            catch (Exception ex) { WelsaRo.WriteLogLineErrorTHREADSAFE("OnStart", ex); }
         }
 
         /////////////////////////////////////////////////////////////////

@@ -4,6 +4,7 @@ using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms.Xaml;
 
@@ -35,12 +36,12 @@ namespace ElvoRio
                     await PopupNavigation.Instance.PushAsync(dialog, true);
                     // Wait for the dialog to return a result.
                     WelsaRoDialogResult result = await dialog.TaskCompletion.Task;
-                    // Pop the dialog.
-                    if (PopupNavigation.Instance.PopupStack.Count > 0)
+                    // Remove the dialog.
+                    if (PopupNavigation.Instance.PopupStack.Contains(dialog))
                     {
-                        // Skipped when the stack is empty, e.g. the popup was already closed by
-                        // the user, so PopAsync does not throw.
-                        await PopupNavigation.Instance.PopAsync(true);
+                        // Skipped when the popup was already closed by the user, so no other
+                        // popup is removed in its place.
+                        await PopupNavigation.Instance.RemovePageAsync(dialog, true);
                     }
                     return result;
                 }

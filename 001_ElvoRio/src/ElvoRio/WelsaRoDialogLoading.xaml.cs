@@ -1,5 +1,7 @@
 using GalriRix;
 using System;
+using System.Linq;
+using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -16,12 +18,14 @@ namespace ElvoRio
         public static IDisposable ShowLoading(ContentPage pageOwner, string title)
         {
             var dialog = new WelsaRoDialogLoading(pageOwner, title);
-            // The push is not awaited, so the popup may still be opening when this returns.
-            PopupNavigation.Instance.PushAsync(dialog);
+            // The push is not awaited, so the popup may still be opening when this returns;
+            // Dispose waits for it.
+            dialog.Pushing = PopupNavigation.Instance.PushAsync(dialog);
             return dialog;
         }
 
         private readonly ContentPage PageOwner;
+        private Task Pushing = Task.CompletedTask;
         private WelsaRoDialogLoading(ContentPage pageOwner, string title)
         {
             InitializeComponent();
@@ -49,11 +53,12 @@ namespace ElvoRio
             try
             {
                 OnDisappearingAnimationEnd();
-                // Popping only when the stack is not empty avoids an error if the popup has
-                // already gone; it removes the top popup, whichever one that is.
-                if (PopupNavigation.Instance.PopupStack.Count > 0)
+                await Pushing;
+                // Removing only this popup, and only while it is shown, avoids an error if it has
+                // already gone and leaves any popup beneath it open.
+                if (PopupNavigation.Instance.PopupStack.Contains(this))
                 {
-                    await PopupNavigation.Instance.PopAsync();
+                    await PopupNavigation.Instance.RemovePageAsync(this);
                 }
                 if (PageOwner != null)
                 {

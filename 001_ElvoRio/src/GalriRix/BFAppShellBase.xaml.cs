@@ -99,14 +99,14 @@ namespace GalriRix
                 where TOwner : GalriRixModelBase
                 where T : GalriRixModelBase
         {
+            // A second load started while one is running is dropped rather than queued, before
+            // the try, so it leaves the running load's IsBusy alone. The finally block clears
+            // IsBusy on every later path, including the early returns and exceptions.
+            if (_viewModel.IsBusy)
+                return;
+
             try
             {
-                // A second load started while one is running is dropped rather than queued. The
-                // finally block clears IsBusy on every path, including the early returns and
-                // exceptions.
-                if (_viewModel.IsBusy)
-                    return;
-
                 _viewModel.IsBusy = true;
 
                 if (dataStore == null)

@@ -177,9 +177,10 @@ namespace GalriRix
                     return true;
                 }
 
-                // A load already running makes this call return at once, before its data is ready.
+                // A load already running is waited for, so this call returns with its data.
                 if (IsWorking)
                 {
+                    while (IsWorking) await Task.Delay(50);
                     return true;
                 }
 

@@ -78,9 +78,10 @@ namespace GalriRix
         /// </summary>
         public async Task<string> LoadDataAsync(IGalriRixDataStore<TOwner, TModel> dataStore)
         {
+            // Checked before the try, so a call while busy leaves the running load's IsBusy alone.
+            if (IsBusy) return "";
             try
             {
-                if (IsBusy) return "";
                 IsBusy = true;
 
                 // Cleared before loading so that a failed load leaves an empty list, not stale

@@ -92,7 +92,8 @@ namespace GalriRix
                 await DependencyService.Get<IGalriRixDataStore<TOwner, TItem>>().RefreshAsync();
 
                 // LoadDataAsync is started before IsBusy is cleared, so it passes ignoreBusyState
-                // false. It therefore returns at once, because this method has already set IsBusy.
+                // false. It therefore returns at once, because this method has already set IsBusy;
+                // InitShellIfNeededAsync reloads the menu data through Setup.
                 var dataLoad = LoadDataAsync(orgID, false);
                 await WelsaRoAppBASE.CurrentApp.InitShellIfNeededAsync();
                 await dataLoad;
@@ -112,9 +113,11 @@ namespace GalriRix
         /// </summary>
         public async Task<TOwner> LoadDataAsync(Guid currentOrgID, bool ignoreBusyState)
         {
+            // Checked before the try, so a call while busy leaves the running operation's IsBusy
+            // alone.
+            if (IsBusy && !ignoreBusyState) return _currentOwner;
             try
             {
-                if (IsBusy && !ignoreBusyState) return _currentOwner;
                 IsBusy = true;
 
                 var hasCreds = await GalriRixSettings.HasCredentials();
@@ -123,7 +126,7 @@ namespace GalriRix
                     UserName = "";
                     UserIcon = null;
                     UserOrgs.Clear();
-                    _currentOwner = default(TOwner);
+                    CurrentOwner = default(TOwner);
                     await GalriRixHelpers.ShowLoginPageIfNeededAsync(true);
                     return default;
                 }
@@ -166,7 +169,7 @@ namespace GalriRix
             catch (Exception e)
             {
                 WelsaRo.HandleErrorTHREADSAFE("Failed to load organization data", e, WelsaRoEnums.WelsaRoToastModeEnum.ShowToast, WelsaRoEnums.WelsaRoSubmitToAppCenterModeEnum.SubmitToAppCenterAsError);
-                _currentOwner = default;
+                CurrentOwner = default;
                 return _currentOwner;
             }
             finally

@@ -11,6 +11,8 @@ namespace GalriRix
     public partial class GalriRixSettingsPage : GalriRixContentPage
     {
         GalriRixSettingsViewModel _viewModel;
+        // The rows the page itself declares; LoadDataAsync appends the rest after them.
+        readonly int _pageRowCount;
         public static readonly string Route = "settings";
 
         public static Task ShowSettingsPage()
@@ -22,6 +24,7 @@ namespace GalriRix
         public GalriRixSettingsPage()
         {
             InitializeComponent();
+            _pageRowCount = stkSettings.Children.Count;
 
             _viewModel = new GalriRixSettingsViewModel();
             BindingContext = _viewModel;
@@ -31,6 +34,8 @@ namespace GalriRix
         {
             base.OnAppearing();
 
+            // Rows appended by an earlier appearance are removed, so each shows once.
+            while (stkSettings.Children.Count > _pageRowCount) stkSettings.Children.RemoveAt(_pageRowCount);
             // Load finishes before the switch is read, since DisableStoreRatingPrompt may not hold
             // the saved value until then.
             await _viewModel.LoadDataAsync(stkSettings);

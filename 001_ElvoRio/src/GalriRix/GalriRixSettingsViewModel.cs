@@ -82,8 +82,8 @@ namespace GalriRix
 				Task<int> idInt = GalriRixSettings.ReadSettingIntAsync(GalriRixSettings.SettingKeyEnum.APILogin_UserIDInt);
 				Task<Guid> idGuid = GalriRixSettings.ReadSettingGuidAsync(GalriRixSettings.SettingKeyEnum.APILogin_UserIDGuid);
 			}
-			// Every label gets the GroupHeader style and is appended, so calling this method twice
-			// on the same layout duplicates all rows.
+			// Every label gets the GroupHeader style and is appended, so the settings page removes
+			// them before it calls this method again.
 			BFSettingsLabel addLabel(string title,string detail)
 			{
 				BFSettingsLabel bf = new BFSettingsLabel(){Title=title,Detail=detail};

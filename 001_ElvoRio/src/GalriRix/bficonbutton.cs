@@ -29,13 +29,11 @@ namespace GalriRix
 			if (ctrl != null)
 			{
 				var cmd = newValue as Command;
-				// A null or non-Command value leaves the previous recognizer in place, so clearing
-				// TapCommand does not stop taps.
+				// Clearing first stops repeated assignments from stacking recognizers, which
+				// would run several commands on one tap, and lets a null value stop taps.
+				ctrl.stkWrapper.GestureRecognizers.Clear();
 				if (cmd != null)
 				{
-					// Clearing first stops repeated assignments from stacking recognizers, which
-					// would run several commands on one tap.
-					ctrl.stkWrapper.GestureRecognizers.Clear();
 					ctrl.stkWrapper.GestureRecognizers.Add(new TapGestureRecognizer { Command = cmd });
 				}
 			}

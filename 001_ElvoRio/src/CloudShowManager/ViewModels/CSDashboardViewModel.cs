@@ -93,11 +93,11 @@ namespace CloudShowManager.ViewModels
         [SuppressMessage("Style", "IDE0031:Use null propagation", Justification = "ViewModel is not accessing UI")]
         public async Task<string> LoadDataAsync()
         {
+            // Guards against overlapping loads; a second call while busy returns an empty name
+            // and leaves Groups, IsBusy and IsRefreshing to the running load.
+            if(IsBusy) return "";
             try
             {
-                // Guards against overlapping loads; a second call while busy returns an empty name
-                // and leaves Groups untouched.
-                if(IsBusy) return "";
                 IsBusy = true;
 
                 // Cleared before fetching so a failed or missing group leaves an empty list rather
@@ -140,7 +140,7 @@ namespace CloudShowManager.ViewModels
             {
                 IsBusy = false;
                 // IsRefreshing is reset here so a pull-to-refresh spinner stops even when the load
-                // bails out early or throws.
+                // finds nothing or throws.
                 IsRefreshing = false;
             }
         }
@@ -186,7 +186,7 @@ namespace CloudShowManager.ViewModels
                 // next LoadDataAsync.
                 await App.DataStore.RefreshAsync();
             }
-            catch(Exception ex) { BFLog.Write("CSDashboardViewModel", "mniPairDevice_Clicked", ex); }
+            catch(Exception ex) { WelsaRo.HandleErrorTHREADSAFE("Failed to pair the device.", ex); }
         }
 
         #endregion  // METHODS

@@ -259,7 +259,8 @@ namespace CloudShowManager.ViewModels
                 // templates.
                 if(request2 == null) return;
                 request2.JSONWriter.AddPropertyGuid("deviceID", _device.ID);
-                request2.JSONWriter.AddPropertyString("templateName", result.Value);
+                // The first entry, "-- No Template --", clears the template.
+                request2.JSONWriter.AddPropertyString("templateName", result.Value == templates[0] ? "" : result.Value);
 
                 // Send the request.
                 var responseSetTemplate = await request2.SendRequestNoWindowASYNC(BFPublicEnums.BFAPIFunctionEnum.CloudShow_SetDeviceTemplate, null, VersionTracking.CurrentVersion);
