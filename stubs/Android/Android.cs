@@ -301,7 +301,8 @@ namespace Android.OS
 
     public static class SystemClock
     {
-        public static long CurrentThreadTimeMillis() => (long)System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime.TotalMilliseconds;
+        /// <summary>Milliseconds since the phone started, the clock motion events are timed on.</summary>
+        public static long UptimeMillis() => Environment.TickCount64;
     }
 }
 
@@ -463,10 +464,15 @@ namespace Android.Views
             return args.Handled;
         }
 
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public float GetX() => 0;
-        public float GetY() => 0;
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+
+        /// <summary>The parent places the view: its size comes from the edges it is given.</summary>
+        public void Layout(int l, int t, int r, int b)
+        {
+            Width = r - l;
+            Height = b - t;
+        }
 
         /// <summary>Runs the action on the main thread after the delay.</summary>
         public bool PostDelayed(Action action, long delayMillis)

@@ -100,6 +100,13 @@ namespace CloudShowManager.Tests
             Assert.Equal(new[] { "JS LogLevel: Log -::- Line: 3 -::- hello" }, console);
             Assert.True(ssl.Proceeded);
             Assert.Contains("; EVVONEX-CloudShowManager_Xamarin_GoogleAndroid_AzureHub-1.0.0)", renderer.Control.Settings.UserAgentString);
+
+            var touches = new List<string>();
+            renderer.Touch += (s, e) => touches.Add(e.Event.Action + " " + e.Event.X + "," + e.Event.Y);
+            renderer.Layout(40, 30, 240, 130);
+            view.ClickMiddleDelegate();
+            Phone.Wait(0.5);
+            Assert.Equal(new[] { "Down 100,50", "Up 100,50" }, touches);
         }
 
         private sealed class NativeViews : IEffectControlProvider
